@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class ShieldHit : MonoBehaviour 
+{
+    private Color M;
+    private float baseAlpha;
+    public bool isHit;
+
+    public float lerrrrp;
+    public float durationScale = 1f;
+    public float minimumOpacity = 0.01f;
+
+	// Use this for initialization
+	void Start()
+    {
+        // The root object must have a WizardHealthController.
+        transform.root.GetComponent<WizardHealthController>().RegisterShieldEffect(gameObject);
+        lerrrrp = 0f;
+        isHit = false;
+        M = renderer.material.GetColor("_TintColor");
+        baseAlpha = M.a;
+        // The shield starts almost invisible; baseAlpha is kept for hits.
+        renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, minimumOpacity));
+	}
+	
+    public void TakeHit()
+    {
+        isHit = true;
+        // Each hit restarts the fade from full base alpha, even mid-fade.
+        renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, baseAlpha));
+        lerrrrp = 0f;
+    }
+    
+	// Update is called once per frame
+	void Update () 
+    {
+        if (isHit)
+        {
+            renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, Mathf.Lerp(baseAlpha, minimumOpacity, lerrrrp)));
+            // A durationScale of 1 fades over one second; 2 fades over half a second.
+            lerrrrp += Time.deltaTime * durationScale;
+            if (lerrrrp > 1f)
+            {
+                isHit = false;
+            }
+        }
+	}
+}

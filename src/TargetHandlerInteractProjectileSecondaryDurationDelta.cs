@@ -1,0 +1,25 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Fires a projectile carrying the cast strength as a secondary-duration delta; the single-shot
+/// modifier is still consumed.
+/// </summary>
+public class TargetHandlerInteractProjectileSecondaryDurationDelta : TargetHandler
+{
+	public GameObject projectile;
+	public float BaseDamageValue;
+	
+	public override void evaluatenode()
+	{
+		//Instantiate projectile
+		GameObject proj = (GameObject)Instantiate(this.projectile, this.playerAvatar.transform.position + this.playerAvatar.transform.forward*2, this.playerAvatar.transform.rotation) as GameObject;
+		
+		//add damage value
+		ProjectileInteractiveController PIC = proj.GetComponent<ProjectileInteractiveController>();
+		PIC.ProjectileSecondaryDurationDelta = this.abilityValueResult;
+
+		// reporting reverting back to normal single attack damage modifier
+		this.whc.singleOffensiveDamageModifier = 1f;
+	}
+}

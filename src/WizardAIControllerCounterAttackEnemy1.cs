@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// 
+/// WizardAIControllerCounterAttackEnemy1
+/// 
+/// </summary>
+
+
+public class WizardAIControllerCounterAttackEnemy1 : WizardAIController {
+	
+}

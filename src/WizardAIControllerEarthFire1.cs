@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// 
+/// WizardAIControllerEarthFire1
+/// 
+/// Pattern for the E-F earth rizzard
+/// </summary>
+
+
+public class WizardAIControllerEarthFire1 : WizardAIController {
+
+	
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// 
+/// WizardAIControllerWaterCounter1
+/// 
+/// </summary>
+
+
+public class WizardAIControllerWaterCounter1 : WizardAIController {
+	
+}

@@ -2,12 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-/// <summary>
-/// Interface used for all manager classes.
-/// </summary>
-public interface IManager {
-
-}
 
 
 

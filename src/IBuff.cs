@@ -1,5 +1,9 @@
 using UnityEngine;
 
+/// <summary>
+/// A timed effect on a Target: attach starts it, update runs while active, detach ends it once
+/// Complete.
+/// </summary>
 	public interface IBuff {
 		void attach();
 		

@@ -86,7 +86,7 @@ public class LoadoutManager : MonoBehaviour {
 		for(int i = 0; i < SpellListLoadPoint.Length; i++)
 		{
 			SpellListLoadPoint[i] = tempGUIinsert.InsertGUITexture("LoadoutPoint", this.transform,
-				new Rect(SelectedIconRect.x, SelectedIconRect.y + (i * (SelectedIconRect.height + displayspacing)), SelectedIconRect.width, SelectedIconRect.height));
+				new Rect(SelectedIconRect.x, SelectedIconRect.y + (i * (SelectedIconRect.height + displayspacing)), SelectedIconRect.width, SelectedIconRect.height), BlankBox);
 		}
 		
 		spellDragGameObject = Instantiate(spellDragPrefab, this.transform.position, this.transform.rotation) as GameObject;

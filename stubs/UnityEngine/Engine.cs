@@ -26,6 +26,12 @@ namespace UnityEngine
 		public static Action<int> sceneBuilder;
 		public static bool quit;
 
+		// Hook for the host: every object of the scene, active or not, in the order they were made.
+		public static List<GameObject> SceneObjects()
+		{
+			return objects.FindAll(go => go.InScene);
+		}
+
 		// Hook for the host and tests: clears everything, as a new run of the player.
 		public static void Reset()
 		{

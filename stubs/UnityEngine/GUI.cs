@@ -69,6 +69,6 @@ namespace UnityEngine
 		public static void Box(Rect rect, Texture image, GUIStyle style) { Box(rect, image); }
 		public static void Label(Rect rect, string text) { Record("Label", rect, text); }
 		public static void Label(Rect rect, string text, GUIStyle style) { Label(rect, text); }
-		public static void DrawTexture(Rect rect, Texture image) { Record("DrawTexture", rect, Name(image)); }
+		public static void DrawTexture(Rect rect, Texture image) { Record("DrawTexture", rect, Name(image) + " alpha " + color.a.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture)); }
 	}
 }

@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+// Runs the game on the stand-in engine: options, frames at 60 a second, the typed commands and
+// what the screen shows.
+public class Host
+{
+	public const float FrameTime = 1f / 60f;
+	public static bool demo;
+	public static bool cheat;
+	public bool Ended { get { return Engine.quit; } }
+	bool touchPlatform;
+
+	public Host(params string[] args)
+	{
+		Engine.Reset();
+		string prefs = "playerprefs.txt";
+		demo = cheat = false;
+		Application.platform = RuntimePlatform.LinuxPlayer;
+		Screen.width = 1024;
+		Screen.height = 768;
+		UnityEngine.Random.InitState(1);
+		for (int i = 0; i < args.Length; i++)
+		{
+			switch (args[i])
+			{
+				case "--prefs": prefs = args[++i]; break;
+				case "--platform": Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i]); break;
+				case "--screen":
+					string[] wh = args[++i].Split('x');
+					Screen.width = int.Parse(wh[0]);
+					Screen.height = int.Parse(wh[1]);
+					break;
+				case "--dpi": AndroidJavaObject.densityDpi = int.Parse(args[++i]); break;
+				case "--seed": UnityEngine.Random.InitState(int.Parse(args[++i])); break;
+				case "--demo": demo = true; break;
+				case "--cheat": cheat = true; break;
+				default: throw new ArgumentException("unknown option " + args[i]);
+			}
+		}
+		touchPlatform = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android;
+		PlayerPrefs.Load(prefs);
+		Engine.sceneBuilder = Scenes.Make;
+		Load(0);
+	}
+
+	// Builds scene n and runs its first frame, as the player does.
+	void Load(int n)
+	{
+		Engine.LoadScene(n);
+		Frame();
+	}
+
+	public void End()
+	{
+		PlayerPrefs.Save();
+	}
+
+	// What the game printed since the last call.
+	public string Output()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (string line in Engine.output) sb.AppendLine(line);
+		Engine.output.Clear();
+		return sb.ToString();
+	}
+
+	public string Run(string command)
+	{
+		string[] words = command.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return "";
+		StringBuilder sb = new StringBuilder();
+		switch (words[0])
+		{
+			case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
+			case "click": Press(new[] { Point(words[1]) }); break;
+			case "drag":
+				List<Vector3> points = new List<Vector3>();
+				for (int i = 1; i < words.Length; i++) points.Add(Point(words[i]));
+				Press(points.ToArray());
+				break;
+			case "key":
+				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
+				Input.SetKey(key, true);
+				Frame();
+				Input.SetKey(key, false);
+				Frame();
+				break;
+			case "load": Load(int.Parse(words[1])); break;
+			case "show": sb.Append(Show()); break;
+			case "prefs": foreach (string line in PlayerPrefs.Lines()) sb.AppendLine(line); break;
+			case "quit": Engine.quit = true; break;
+			default: sb.AppendLine("unknown command " + words[0]); break;
+		}
+		return Output() + sb.ToString();
+	}
+
+	void Frame()
+	{
+		if (!Engine.quit) Engine.Frame(FrameTime);
+	}
+
+	public void Wait(float seconds)
+	{
+		int frames = (int)Math.Round(seconds * 60f);
+		for (int i = 0; i < frames && !Engine.quit; i++) Frame();
+	}
+
+	// Presses at the first point, moves through the others one frame each, and releases at the last.
+	void Press(Vector3[] points)
+	{
+		for (int i = 0; i < points.Length; i++)
+		{
+			Pointer(points[i], true, i == 0 ? TouchPhase.Began : TouchPhase.Moved);
+			Frame();
+		}
+		Pointer(points[points.Length - 1], false, TouchPhase.Ended);
+		Frame();
+		if (touchPlatform) Input.touches = new Touch[0];
+	}
+
+	void Pointer(Vector3 p, bool held, TouchPhase phase)
+	{
+		Input.SetMouse(p, held);
+		if (touchPlatform)
+			Input.touches = new[] { new Touch { fingerId = 0, position = new Vector2(p.x, p.y), phase = phase } };
+	}
+
+	// X,Y in screen pixels, or an active object's name or a/b path (a trailing "(Clone)" may be left off).
+	public static Vector3 Point(string p)
+	{
+		string[] xy = p.Split(',');
+		float x, y;
+		if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x) && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+			return new Vector3(x, y, 0);
+		GameObject go = Find(p);
+		if (go == null) throw new ArgumentException("no active object " + p);
+		Vector3 s = Camera.main.WorldToScreenPoint(go.transform.position);
+		return new Vector3(s.x, s.y, 0);
+	}
+
+	static bool NameIs(GameObject go, string name) { return go.name == name || go.name == name + "(Clone)"; }
+
+	public static GameObject Find(string path)
+	{
+		string[] parts = path.Split('/');
+		foreach (GameObject go in Engine.SceneObjects())
+		{
+			if (!go.activeInHierarchy) continue;
+			Transform t = go.transform;
+			int i = parts.Length - 1;
+			while (i >= 0 && t != null && NameIs(t.gameObject, parts[i])) { t = t.parent; i--; }
+			if (i < 0) return go;
+		}
+		return null;
+	}
+
+	static string F(float f) { return f.ToString("0", CultureInfo.InvariantCulture); }
+
+	public static string Show()
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (GUICall call in GUI.lastFrame) sb.AppendLine("gui " + call);
+		Camera cam = Camera.main;
+		foreach (GameObject go in Engine.SceneObjects())
+		{
+			if (!go.activeInHierarchy) continue;
+			GUITexture gt = go.GetComponent<GUITexture>();
+			if (gt != null && gt.enabled)
+				sb.AppendLine("guitexture " + go.name + " " + gt.pixelInset + " " + (gt.texture == null ? "(none)" : gt.texture.name));
+			GUIText text = go.GetComponent<GUIText>();
+			if (text != null && text.enabled) sb.AppendLine("guitext " + go.name + " \"" + text.text + "\"");
+			TextMesh mesh = go.GetComponent<TextMesh>();
+			if (mesh != null) sb.AppendLine("textmesh " + Path(go) + " \"" + mesh.text + "\"");
+			Renderer r = go.GetComponent<Renderer>();
+			Collider c = go.GetComponent<Collider>();
+			if ((r == null && c == null) || cam == null) continue;
+			Vector3 s = cam.WorldToScreenPoint(go.transform.position);
+			bool onScreen = s.z > 0 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
+			string material = r == null ? "-" : r.sharedMaterials.Length == 0 || r.sharedMaterials[0] == null ? "(none)" : r.sharedMaterials[0].name;
+			sb.AppendLine("object " + Path(go) + " " + material + " at " + F(s.x) + "," + F(s.y) + " " + (onScreen && (r == null || r.enabled) ? "visible" : "hidden"));
+		}
+		return sb.ToString();
+	}
+
+	static string Path(GameObject go)
+	{
+		string path = go.name;
+		for (Transform t = go.transform.parent; t != null; t = t.parent) path = t.gameObject.name + "/" + path;
+		return path;
+	}
+}

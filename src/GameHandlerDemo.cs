@@ -7,7 +7,11 @@ public class GameHandlerDemo : GameHandler {
 
     public override void AdditionalStart() {
         base.AdditionalStart();
+        GameObject.FindGameObjectWithTag("GameRef").GetComponent<GameLogicController>().SetFirstLoad(false);
         this.waic = this.EnemyAvatar.GetComponent<WizardAIController>();
+        if (waic != null) {
+            waic.SetSpellCastIcon(spellcasticon, gameObject);
+        }
     }
 
     public override void ResolveEnemyDeath(GameObject deadavatar) {

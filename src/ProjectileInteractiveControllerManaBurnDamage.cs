@@ -4,7 +4,6 @@ public class ProjectileInteractiveControllerManaBurnDamage : ProjectileInteracti
 
 	public override void ResolveAvatarHit(Collider hit)
 	{
-		// The damage is passed negated, together with the secondary value times its modifier.
-		hit.GetComponent<WizardHealthController>().takeManaBurnDamage(-DamageValue * DamageValueModifier, SecondaryValue * SecondaryValueModifier);
+		hit.GetComponent<WizardHealthController>().takeManaBurnDamage(DamageValue * DamageValueModifier, SecondaryValue * SecondaryValueModifier);
 	}
 }

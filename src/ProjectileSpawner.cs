@@ -26,6 +26,7 @@ public class ProjectileSpawner : MonoBehaviour {
        while(counter < projectileQuantity) 
 	   {
            GameObject clone = Instantiate(projectilePrefab,transform.position,transform.rotation) as GameObject;
+           clone.GetComponent<ProjectileInteractiveController>().CalledStart();
 		   // Spawned projectiles fly toward the player, so their Speed is negated.
 		   clone.GetComponent<ProjectileInteractiveController>().Speed *= -1;
 		   // Parenting lets CleanUp find and cancel projectiles that are still in flight.

@@ -11,6 +11,7 @@ public class TargetHandlerInteractProjectile : TargetHandler
 	{
 		//Instantiate projectile
 		GameObject proj = (GameObject)Instantiate(this.projectile, this.playerAvatar.transform.position + this.playerAvatar.transform.forward*2, this.playerAvatar.transform.rotation) as GameObject;
+		proj.GetComponent<ProjectileInteractiveController>().CalledStart();
 
 		//add damage value
 		proj.GetComponent<ProjectileInteractiveController>().DamageValue = this.abilityValueResult * this.whc.offensiveDamageModifier * this.whc.singleOffensiveDamageModifier;

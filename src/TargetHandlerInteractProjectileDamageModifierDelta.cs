@@ -14,6 +14,7 @@ public class TargetHandlerInteractProjectileDamageModifierDelta : TargetHandler
 	{
 		//Instantiate projectile
 		GameObject proj = (GameObject)Instantiate(this.projectile, this.playerAvatar.transform.position + this.playerAvatar.transform.forward*2, this.playerAvatar.transform.rotation) as GameObject;
+		proj.GetComponent<ProjectileInteractiveController>().CalledStart();
 		
 		//add damage value
 		ProjectileInteractiveController PIC = proj.GetComponent<ProjectileInteractiveController>();

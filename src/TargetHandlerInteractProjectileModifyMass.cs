@@ -13,6 +13,7 @@ public class TargetHandlerInteractProjectileModifyMass : TargetHandler
 	{
 		//Instantiate projectile
 		GameObject proj = (GameObject)Instantiate(this.projectile, this.playerAvatar.transform.position + this.playerAvatar.transform.forward*2, this.playerAvatar.transform.rotation) as GameObject;
+		proj.GetComponent<ProjectileInteractiveController>().CalledStart();
 											  
 		print (proj);
 		//add damage value

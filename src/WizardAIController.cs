@@ -90,7 +90,6 @@ public class WizardAIController : MonoBehaviour
 	private int ComboCounter;
 	private int ComboEndPoint;
 	
-	private int SingleProjectileNumber;
 	
 	/// <summary>
 	/// Indexed by Decision 0 to 5, so these need six entries.
@@ -337,9 +336,7 @@ public class WizardAIController : MonoBehaviour
 				am.AttackCast(spellInstanceObjects[spellInstanceIndex]);
 				am.SetChannel(0.0f);
 				
-				// Indexed by SingleProjectileNumber, which is never set here, not by
-				// spellInstanceIndex.
-				ActionTimeUpdate(ProjectileSinglePostDelay[SingleProjectileNumber]);
+				ActionTimeUpdate(ProjectileSinglePostDelay[spellInstanceIndex]);
 				FSMState = 4;
 				
 				AnnounceDecision(null);

@@ -414,6 +414,7 @@ public class WizardAIControllerAutoTurret : MonoBehaviour {
 		
 		//flip it around to face the player
 		GameObject castSpell = Instantiate(projectile, transform.position+transform.forward*2, transform.rotation * Quaternion.Euler(0f, 180f, 0f)) as GameObject;
+		castSpell.GetComponent<ProjectileInteractiveController>().CalledStart();
 		
 		//set linear velocity backwards
 		

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 
@@ -17,6 +18,7 @@ public class Host
 	public Host(params string[] args)
 	{
 		Engine.Reset();
+		FreshStatics();
 		string prefs = "playerprefs.txt";
 		demo = cheat = false;
 		Application.platform = RuntimePlatform.LinuxPlayer;
@@ -45,6 +47,21 @@ public class Host
 		PlayerPrefs.Load(prefs);
 		Engine.sceneBuilder = Scenes.Make;
 		Load(0);
+	}
+
+	// The scripts' static fields as a launch finds them, put back for each new run of the player.
+	static Dictionary<FieldInfo, object> statics;
+
+	static void FreshStatics()
+	{
+		if (statics == null)
+		{
+			statics = new Dictionary<FieldInfo, object>();
+			foreach (Type t in typeof(MenuInterface).Assembly.GetTypes())
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!t.ContainsGenericParameters && !f.IsLiteral && !f.IsInitOnly) statics[f] = f.GetValue(null);
+		}
+		foreach (KeyValuePair<FieldInfo, object> s in statics) s.Key.SetValue(null, s.Value);
 	}
 
 	// Builds scene n and runs its first frame, as the player does.
@@ -180,10 +197,16 @@ public class Host
 			if ((r == null && c == null) || cam == null) continue;
 			Vector3 s = cam.WorldToScreenPoint(go.transform.position);
 			bool onScreen = s.z > 0 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
-			string material = r == null ? "-" : r.sharedMaterials.Length == 0 || r.sharedMaterials[0] == null ? "(none)" : r.sharedMaterials[0].name;
+			string material = r == null ? "-" : r.sharedMaterials.Length == 0 || r.sharedMaterials[0] == null ? "(none)" : Material(r.sharedMaterials[0]);
 			sb.AppendLine("object " + Path(go) + " " + material + " at " + F(s.x) + "," + F(s.y) + " " + (onScreen && (r == null || r.enabled) ? "visible" : "hidden"));
 		}
 		return sb.ToString();
+	}
+
+	// A material's name, and its texture where a script set one.
+	static string Material(Material m)
+	{
+		return m.mainTexture == null ? m.name : m.name + "(" + m.mainTexture.name + ")";
 	}
 
 	static string Path(GameObject go)

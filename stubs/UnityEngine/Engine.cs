@@ -50,6 +50,7 @@ namespace UnityEngine
 			GUI.Reset();
 			Physics.Reset();
 			PlayerPrefs.Clear();
+			AudioListener.volume = 1f;
 			Application.loadedLevel = 0;
 		}
 

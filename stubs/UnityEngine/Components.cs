@@ -132,14 +132,16 @@ namespace UnityEngine
 			AnimationState s = this[name];
 			if (s == null) return false;
 			s.startedAt = Time.time;
-			playing = name;
+			// A clip on a higher layer stays the one seen until it has run its length.
+			AnimationState top = playing == null ? null : this[playing];
+			if (top == null || top.layer <= s.layer || Time.time - top.startedAt >= top.length) playing = name;
 			return true;
 		}
 
 		public void CrossFade(string name) { Play(name); }
 		public void CrossFade(string name, float fadeLength) { Play(name); }
 		public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name); }
-		public void Blend(string name, float targetWeight) { if (targetWeight > 0f) Play(name); }
+		public void Blend(string name, float targetWeight) { if (targetWeight > 0f) Play(name); else Stop(name); }
 		public void Stop() { playing = null; }
 		public void Stop(string name) { if (playing == name) playing = null; }
 		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.startedAt = Time.time; }

@@ -175,6 +175,8 @@ public class Host
 			if (text != null && text.enabled) sb.AppendLine("guitext " + go.name + " \"" + text.text + "\"");
 			TextMesh mesh = go.GetComponent<TextMesh>();
 			if (mesh != null) sb.AppendLine("textmesh " + Path(go) + " \"" + mesh.text + "\"");
+			ParticleSystem ps = go.GetComponent<ParticleSystem>();
+			if (ps != null && ps.isPlaying) sb.AppendLine("particles " + Path(go) + " playing");
 			Renderer r = go.GetComponent<Renderer>();
 			Collider c = go.GetComponent<Collider>();
 			if ((r == null && c == null) || cam == null) continue;

@@ -5,10 +5,12 @@ using UnityEngine;
 // The scene table by index (README, "Scenes"); each scene is built in its own file.
 public static partial class Scenes
 {
-	static Dictionary<int, Action<int>> table = new Dictionary<int, Action<int>>();
+	// Made by the first Register: the scene files' static fields run in file order, some before this one.
+	static Dictionary<int, Action<int>> table;
 
 	static bool Register(int first, int last, Action<int> builder)
 	{
+		if (table == null) table = new Dictionary<int, Action<int>>();
 		for (int i = first; i <= last; i++) table[i] = builder;
 		return true;
 	}

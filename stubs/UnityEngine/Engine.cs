@@ -35,6 +35,9 @@ namespace UnityEngine
 		// Hook for the host and tests: clears everything, as a new run of the player.
 		public static void Reset()
 		{
+			// The last run's scene goes as at a load (OnDestroy runs), so no script's static keeps it.
+			foreach (GameObject go in objects.ToArray())
+				if (go.InScene && go.transform.parent == null) DestroyNow(go);
 			objects.Clear();
 			behaviours.Clear();
 			routines.Clear();

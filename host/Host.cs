@@ -109,12 +109,16 @@ public class Host
 		for (int i = 0; i < frames && !Engine.quit; i++) Frame();
 	}
 
-	// Presses at the first point, moves through the others one frame each, and releases at the last.
+	// Presses at the first point, moves through the others, and releases at the last. A drag holds
+	// each point two frames, so that a physics step (50 a second, fewer than frames) sees it.
 	void Press(Vector3[] points)
 	{
 		for (int i = 0; i < points.Length; i++)
 		{
 			Pointer(points[i], true, i == 0 ? TouchPhase.Began : TouchPhase.Moved);
+			Frame();
+			if (points.Length == 1) continue;
+			Pointer(points[i], true, TouchPhase.Stationary);
 			Frame();
 		}
 		Pointer(points[points.Length - 1], false, TouchPhase.Ended);

@@ -35,6 +35,9 @@ namespace UnityEngine
 		// Hook for the host and tests: clears everything, as a new run of the player.
 		public static void Reset()
 		{
+			// The last run's scene is destroyed first (OnDestroy runs), as when a player quits.
+			foreach (GameObject go in objects.ToArray())
+				if (go.InScene && go.transform.parent == null) DestroyNow(go);
 			objects.Clear();
 			behaviours.Clear();
 			routines.Clear();

@@ -1,0 +1,42 @@
+using UnityEngine;
+using static Build;
+using static Battle;
+
+// Scenes 1..22: a story level. The chapter's lines before the battle, the spell book, the battle
+// against one enemy placed in the scene, the chapter's lines after it, then the victory screen.
+public static partial class Scenes
+{
+	static bool storyLevels = Register(1, 22, StoryLevel);
+
+	static void StoryLevel(int n)
+	{
+		Camera();
+		GameHandlerStory gh = Handler<GameHandlerStory>();
+		gh.EnemyList = new GameObject[0];
+		GameLogicController glc = GameRef(0, gh.gameObject, SpellBook(Spells()));
+		GameObject gameRef = glc.gameObject;
+		StoryChapterReader reader = Add<StoryChapterReader>(gameRef);
+		reader.XMLFileNamePre = string.Format("Chapter{0:00}pre", n);
+		reader.XMLFileNamePost = string.Format("Chapter{0:00}post", n);
+		reader.languagePrefix = "";
+		reader.guiSkin = Skin("StorySkin");
+		reader.buttonSound = Clip("buttonSound");
+		reader.storyTextBackdrop = Hud("storyTextBackdrop", 1024, 400);
+		reader.akiPortraitGT = Hud("akiPortraitGT", 128, 128);
+		reader.enemyPortraitGT = Hud("enemyPortraitGT", 128, 128);
+		reader.skipDialogueTexture = Tex("skipDialogueTexture");
+		reader.akiDialogueColour = new Color(0.4f, 0.8f, 1f, 1f);
+		reader.enemyDialogueColour = new Color(1f, 0.5f, 0.4f, 1f);
+		PlayerStatReportUnlock unlock = Add<PlayerStatReportUnlock>(gameRef);
+		unlock.postStatUnlockPrefab = Prefab("postStatUnlockPrefab");
+		Add<PostStatUnlockScript>(unlock.postStatUnlockPrefab).guiSkin = Skin("UnlockSkin");
+		unlock.storySpellUnlockIcon = Tex("FrostShardIcon");
+		unlock.storySpellUnlockName = "FrostShard";
+		Referee();
+		Player();
+		ProjectileContainer();
+		GameObject enemy = Enemy("Tessel", typeof(WizardHealthController), typeof(WizardAIController));
+		GameObject bolt = Projectile("TesselBoltProjectile", typeof(ProjectileInteractiveControllerBasicDamage), 2, 20);
+		SingleCasts(enemy.GetComponent<WizardAIController>(), Instance("TesselBolt", typeof(SpellInstanceProjectileBasicDamage), bolt, 15));
+	}
+}

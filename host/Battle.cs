@@ -282,12 +282,10 @@ public static class Battle
 		lm.SpellListInfo = new GameObject[4];
 		lm.SpellListLoadPoint = new GameObject[4];
 		lm.BlankBox = Tex("BlankBox");
-		lm.buttonSound = Clip("buttonSound");
 		lm.spellDragPrefab = Prefab("SpellIconDrag", "SpellIconDrag");
 		Add<SpellIconDragScript>(lm.spellDragPrefab);
 		bm.MenuBackdrop = Hud("MenuBackdrop", 1024, 768);
 		bm.PageList = pages;
-		bm.skin = Skin("BookSkin");
 		bm.menuBorderLeftPrefab = Hud("menuBorderLeftPrefab", 64, 768).gameObject;
 		bm.menuBorderRightPrefab = Hud("menuBorderRightPrefab", 64, 768).gameObject;
 		mim.displayGUISkin = Skin("MoreInfoSkin");
@@ -297,9 +295,7 @@ public static class Battle
 	public static GameObject Page(string name, params GameObject[] entries)
 	{
 		GameObject go = Prefab(name);
-		PageManager pm = Add<PageManager>(go);
-		pm.EntriesList = entries;
-		pm.DisplayText = name;
+		Add<PageManager>(go).EntriesList = entries;
 		return go;
 	}
 
@@ -335,7 +331,6 @@ public static class Battle
 		th.abilityValueMax = max;
 		th.abilityValueBonus = bonus;
 		th.SpellAccuracyAdjustment = 1;
-		th.spellCastSound = Clip(name + "Cast");
 		th.spellFizzleSound = Clip("spellFizzleSound");
 		th.SingleCompletionEffect = Prefab("NodeGlow");
 		Add<ParticleSystem>(th.SingleCompletionEffect);
@@ -347,7 +342,6 @@ public static class Battle
 			node.layer = 8;
 			Sphere(node, 0.4f, true);
 			NodeController nc = Add<NodeController>(node);
-			nc.NodeNumber = i;
 			nc.isStartPoint = i == 0;
 			nc.isMajorNode = i == 0 || i == nodes - 1;
 		}

@@ -75,6 +75,7 @@ public class GameLogicController : MonoBehaviour {
     }
 
     private void GameState(int gamestate) {
+        currentGameState = gamestate;
         switch (gamestate) {
             case 0: // Initialisation Music and animations and delay
                 StartCoroutine(PreStoryDelay());
@@ -144,7 +145,6 @@ public class GameLogicController : MonoBehaviour {
                 break;
 
         }
-        currentGameState = gamestate;
     }
 
     public void SpawnPlayerController(bool ispc) {

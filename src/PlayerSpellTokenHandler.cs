@@ -38,7 +38,7 @@ public class PlayerSpellTokenHandler : MonoBehaviour {
 		int i = 0;
 		// Index i walks in step with tokenTimers, so tokenTimeout and registeredElements must stay
 		// the same length as it.
-		foreach(float tokentimer in tokenTimers){
+		foreach(float tokentimer in tokenTimers.ToArray()){
 			if(tokentimer > 0){
 				tokenTimers[i] -= Time.deltaTime;
 			}else if(tokenTimeout[i]){

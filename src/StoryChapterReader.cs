@@ -101,14 +101,14 @@ public class StoryChapterReader : MonoBehaviour {
 
 							LoadChapterDialogue(XMLFileNamePre);
 							InsertGUIMembers();
-							DisplayNextLine();
 							showChapter = true;
+							DisplayNextLine();
 					}
 					public void StartPost(){
 							LoadChapterDialogue(XMLFileNamePost);
 							InsertGUIMembers();
-							DisplayNextLine();
 							showChapter = true;
+							DisplayNextLine();
 					}
 					private void LoadChapterDialogue(string filename){
 						//string that runs the required XMLFILE, this allows for modifications at runtime

@@ -121,7 +121,7 @@ public class MenuTests
 		Assert.Contains("guitexture LoadScreen", shown);
 		Assert.DoesNotContain("levelText1", shown);
 		Assert.True(GameObject.Find("Music").audio.volume < 1f);
-		Assert.Contains("scene 1 is empty", game.Run("wait 1"));
+		Assert.Contains("scene 1 loaded", game.Run("wait 1"));
 	}
 
 	[Fact]
@@ -165,7 +165,7 @@ public class MenuTests
 		string shown = game.Run("click TrainingNext", "wait 0.5", "click TrainingNext", "wait 0.5", "show");
 		Assert.Contains("levelImage28", shown);
 		Assert.True(Locked(shown, "TrainingNext"));
-		Assert.Contains("scene 28 is empty", game.Run("click TrainingStart", "wait 2"));
+		Assert.Contains("scene 28 loaded", game.Run("click TrainingStart", "wait 2"));
 	}
 
 	[Fact]
@@ -178,7 +178,7 @@ public class MenuTests
 		shown = game.Run("click ChallengeNext", "wait 0.5", "show");
 		Assert.Contains("challengeInstructions1", shown);
 		Assert.DoesNotContain(" 42\n", shown);
-		Assert.Contains("scene 23 is empty", game.Run("click ChallengeStart", "wait 2"));
+		Assert.Contains("scene 23 loaded", game.Run("click ChallengeStart", "wait 2"));
 	}
 
 	[Fact]

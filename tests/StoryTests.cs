@@ -131,7 +131,7 @@ public class StoryTests
 		Assert.Contains("guitexture MenuBackdrop(Clone)", book);
 		Assert.Equal("BlankBox BlankBox FireballIcon WardIcon", Slots(game));
 		Assert.Contains("gui Button (909,0 115x115)", game.Run(Start, "wait 3", "show"));
-		Assert.Contains("scene 29 is empty", game.Run("key Escape", "click 512,203", "wait 1.5"));
+		Assert.Contains("scene 29 loaded", game.Run("key Escape", "click 512,203", "wait 1.5"));
 		Assert.DoesNotContain("Exception", game.Printed);
 	}
 
@@ -167,7 +167,7 @@ public class StoryTests
 		string prefs = game.Run("prefs");
 		Assert.Contains("SN01 int 1", prefs);
 		Assert.Contains("SNCompleted int 1", prefs);
-		Assert.Contains("scene 29 is empty", game.Run("click 768,96", "wait 1"));
+		Assert.Contains("scene 29 loaded", game.Run("click 768,96", "wait 1"));
 		Assert.Contains("StoryLevelIndex int 2", game.Run("prefs"));
 	}
 

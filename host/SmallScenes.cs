@@ -1,0 +1,33 @@
+using UnityEngine;
+using static Build;
+
+// Scenes 31 and up: one object each, for the scripts that no other scene holds.
+public static partial class Scenes
+{
+	static bool small = Register(31, 31, LegacyMenu) && Register(32, 32, ChapterTest) && Register(33, 33, TouchTest);
+
+	// The OnGUI main menu: its three buttons load 1, 2 and 3, the fourth quits.
+	static void LegacyMenu(int n)
+	{
+		MainCamera(new Vector3(0, 0, -10));
+		GameObject menu = Obj("MainMenu");
+		Add<AudioSource>(menu).clip = Clip("menuMusic");
+		Add<MainMenuScript>(menu).guiskin = new GUISkin();
+	}
+
+	// Reads Chapter01pre a line a press of its button.
+	static void ChapterTest(int n)
+	{
+		MainCamera(new Vector3(0, 0, -10));
+		Add<TestStoryChapter>(Obj("StoryChapterTest"));
+	}
+
+	// An object that follows the first touch on the plane z = 0.
+	static void TouchTest(int n)
+	{
+		MainCamera(new Vector3(0, 0, -10));
+		GameObject follower = Obj("TouchFollower");
+		Look(follower, "touchFollower");
+		Add<TouchInputTest>(follower);
+	}
+}

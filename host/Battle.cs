@@ -20,6 +20,10 @@ public static class Battle
 	{
 		GameObject cam = MainCamera(CameraSpot);
 		Fade(cam);
+		// The frame rate, a GUIText: it stands at its viewport point, the top left corner.
+		GameObject fps = Obj("HUDFPS", cam, new Vector3(0.02f, 0.97f, 0) - CameraSpot);
+		Add<GUIText>(fps);
+		Add<HUDFPS>(fps).turnOn = true;
 		return cam;
 	}
 
@@ -31,7 +35,8 @@ public static class Battle
 		glc.StartingGameState = startingState;
 		glc.GameHandlerPrefab = gameHandlerPrefab;
 		glc.SpellBookHandlerPrefab = spellBookPrefab;
-		glc.PlayerControllerMousePrefab = MouseController();
+		glc.PlayerControllerMousePrefab = Host.cheat ? CheatController() : MouseController();
+		glc.PlayerControllerTouchPrefab = Host.cheat ? glc.PlayerControllerMousePrefab : Controller<PlayerControllerTouch>();
 		glc.backgroundMusicPrefab = Music();
 		Add<GUIFontManager>(go).guiFontStoragePrefab = FontStorage();
 		return glc;
@@ -214,18 +219,33 @@ public static class Battle
 		return gt;
 	}
 
-	static GameObject MouseController()
+	// A player controller prefab of the given kind, with its radial and the patterns' shake.
+	static GameObject Controller<T>() where T : PlayerController
 	{
-		GameObject go = Prefab("PlayerControllerMouse", "PlayerController");
-		Add<PlayerControllerMouse>(go);
+		GameObject go = Prefab(typeof(T).Name, "PlayerController");
+		Add<T>(go);
 		AbilityUIHandler auih = Add<AbilityUIHandler>(go);
 		auih.IconSelectionBox = Hud("IconSelectionBox", 64, 64);
 		auih.abilityVector = PatternSpot;
 		Add<AbilityPatternShake>(go);
+		return go;
+	}
+
+	static GameObject MouseController()
+	{
+		GameObject go = Controller<PlayerControllerMouse>();
 		GameObject wand = Obj("Wand", go, Vector3.zero);
 		Add<PlayerWandScript>(wand);
 		Sphere(wand, 0.5f, true);
 		Add<Rigidbody>(wand);
+		return go;
+	}
+
+	// Picks and casts spells by itself (--cheat).
+	static GameObject CheatController()
+	{
+		GameObject go = Controller<PlayerControllerCheat>();
+		go.GetComponent<PlayerControllerCheat>().turnoncheat = true;
 		return go;
 	}
 

@@ -21,6 +21,7 @@ public class Host
 		FreshStatics();
 		string prefs = "playerprefs.txt";
 		demo = cheat = false;
+		AndroidJavaObject.densityDpi = 160;
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Screen.width = 1024;
 		Screen.height = 768;
@@ -193,7 +194,8 @@ public class Host
 			if (gt != null && gt.enabled)
 				sb.AppendLine("guitexture " + go.name + " " + gt.pixelInset + " " + (gt.texture == null ? "(none)" : gt.texture.name));
 			GUIText text = go.GetComponent<GUIText>();
-			if (text != null && text.enabled) sb.AppendLine("guitext " + go.name + " \"" + text.text + "\"");
+			if (text != null && text.enabled)
+				sb.AppendLine("guitext " + go.name + " \"" + text.text + "\" at " + F(go.transform.position.x * Screen.width) + "," + F(go.transform.position.y * Screen.height));
 			TextMesh mesh = go.GetComponent<TextMesh>();
 			if (mesh != null) sb.AppendLine("textmesh " + Path(go) + " \"" + mesh.text + "\"");
 			ParticleSystem ps = go.GetComponent<ParticleSystem>();

@@ -11,9 +11,8 @@ public static partial class Scenes
 	static void StoryLevel(int n)
 	{
 		Camera();
-		GameHandlerStory gh = Handler<GameHandlerStory>();
-		gh.EnemyList = new GameObject[0];
-		GameLogicController glc = GameRef(0, gh.gameObject, SpellBook(Spells()));
+		GameObject handler = Host.demo ? Handler<GameHandlerDemo>().gameObject : StoryHandler();
+		GameLogicController glc = GameRef(0, handler, SpellBook(Spells()));
 		GameObject gameRef = glc.gameObject;
 		StoryChapterReader reader = Add<StoryChapterReader>(gameRef);
 		reader.XMLFileNamePre = string.Format("Chapter{0:00}pre", n);
@@ -38,5 +37,13 @@ public static partial class Scenes
 		GameObject enemy = Enemy("Tessel", typeof(WizardHealthController), typeof(WizardAIController));
 		GameObject bolt = Projectile("TesselBoltProjectile", typeof(ProjectileInteractiveControllerBasicDamage), 2, 20);
 		SingleCasts(enemy.GetComponent<WizardAIController>(), Instance("TesselBolt", typeof(SpellInstanceProjectileBasicDamage), bolt, 15));
+	}
+
+	// The story's handler; with --demo a GameHandlerDemo takes its place (one fight, then victory).
+	static GameObject StoryHandler()
+	{
+		GameHandlerStory gh = Handler<GameHandlerStory>();
+		gh.EnemyList = new GameObject[0];
+		return gh.gameObject;
 	}
 }

@@ -105,9 +105,10 @@ public static class Battle
 		ai.DecisionCastIconIndex = new int[6];
 	}
 
-	static GameObject Wizard(string name, string tag, Vector3 spot, float facing, Type health, bool isAki)
+	// A wizard placed in the scene, or a prefab (for the enemies a handler spawns).
+	public static GameObject Wizard(string name, string tag, Vector3 spot, float facing, Type health, bool isAki, bool prefab = false)
 	{
-		GameObject w = Obj(name, null, spot, tag);
+		GameObject w = prefab ? Prefab(name, tag) : Obj(name, null, spot, tag);
 		w.transform.rotation = Quaternion.Euler(0, facing, 0);
 		WizardHealthController whc = (WizardHealthController)w.AddComponent(health);
 		whc.MaxHealth = whc.StartHealth = 100f;

@@ -61,6 +61,7 @@ public static class Battle
 		whc.stunnedOverlayVector = new Vector3(0, 2.5f, 2);
 		whc.fizzleEffectPrefab = Effect("fizzleEffectPrefab");
 		whc.awesomeEffectPrefab = Effect("awesomeEffectPrefab");
+		whc.damageReturnExecutionPrefab = Catalogue.DamageReturn();
 		PlayerSpellTokenHandler psth = Add<PlayerSpellTokenHandler>(Obj("Tokens", p, new Vector3(0, -1, 0)));
 		psth.tokenCooldownSets = new float[] { 3, 3, 3, 3 };
 		for (int i = 0; i < 4; i++) psth.visualTokens[i] = Token(psth.gameObject, i);
@@ -75,6 +76,7 @@ public static class Battle
 		e.AddComponent(brain);
 		e.AddComponent(decisions ?? typeof(WizardAIDecisionMaker));
 		e.AddComponent(interpreter ?? typeof(PlayerStatEnemyInterpreter));
+		Catalogue.Reaction(e);
 		return e;
 	}
 
@@ -129,6 +131,7 @@ public static class Battle
 			res.EffectKeyName = key;
 			res.spellCastSound = Clip(key);
 		}
+		Catalogue.Effects(w);
 		return w;
 	}
 
@@ -380,28 +383,9 @@ public static class Battle
 		return go;
 	}
 
-	// The starting spells: the book's pages of entries.
+	// The spell book's pages of entries (host/Spells.cs).
 	public static GameObject[] Spells()
 	{
-		TargetHandlerCastProjectile fireball = Pattern<TargetHandlerCastProjectile>("Fireball", 1, 10, 20, 30,
-			-6, 2, -3, -2, 0, 2, 3, -2, 6, 2);
-		fireball.SpellExecutionObject = Instance("FireballInstance", typeof(SpellInstanceProjectileBasicDamage),
-			Projectile("FireballProjectile", typeof(ProjectileInteractiveControllerBasicDamage), 1, 60));
-		TargetHandlerCastProjectile frost = Pattern<TargetHandlerCastProjectile>("FrostShard", 4, 15, 25, 35,
-			-6, -2, -3, 2, 0, -2, 3, 2, 6, -2);
-		frost.SpellExecutionObject = Instance("FrostShardInstance", typeof(SpellInstanceProjectileBasicDamage),
-			Projectile("FrostShardProjectile", typeof(ProjectileInteractiveControllerBasicDamage), 4, 40));
-		TargetHandlerShield ward = Pattern<TargetHandlerShield>("Ward", 3, 20, 40, 50,
-			-4, -3, -4, 3, 0, 3, 4, 3, 4, -3);
-		ward.SelfCastSpell = true;
-		TargetHandlerHealthAdd poultice = Pattern<TargetHandlerHealthAdd>("Poultice", 2, 10, 20, 25,
-			0, 3, -3, 0, 0, -3, 3, 0, 0, 2);
-		poultice.SelfCastSpell = true;
-		poultice.KeyWord = "Poultice";
-		return new[] {
-			Page("AttackPage", Entry(fireball.gameObject, 1, 0, "A ball of fire that flies at the enemy."),
-				Entry(frost.gameObject, 4, 1, "A shard of ice, harder than the fireball.")),
-			Page("DefencePage", Entry(ward.gameObject, 3, 0, "A ward that soaks up the next hits."),
-				Entry(poultice.gameObject, 2, 0, "Heals a little at once.")) };
+		return Catalogue.Pages();
 	}
 }

@@ -12,7 +12,7 @@ public class StoryTests
 		"SelectionRadialSize float 0.38\nMenuIngameButtonSize float 0.15\nTrainingTabSize float 0.3\n" +
 		"ChallengeTabSize float 0.2\nSmallAspectRatio int 1\nStoryLevelIndex int 0\nSNCompleted int 0\nSN01 int 0\nSN02 int 0\n";
 	const string Skip = "click 512,700", Start = "click 900,128", FirstIcon = "401,563", DefenceTab = "click 512,677";
-	const string Slot0 = "84,172", Slot1 = "84,315", Slot2 = "84,458", OffSlots = "600,300";
+	const string Slot0 = "84,172", Slot1 = "84,315", Slot2 = "84,458", OffSlots = "300,300";
 	const string Fireball = "drag Fireball/Node0 Fireball/Node1 Fireball/Node2 Fireball/Node3 Fireball/Node4";
 
 	// Level 1 loaded, its first line showing.

@@ -69,9 +69,9 @@ public static class Battle
 
 	// The enemy placed in the scene, facing the player, with its health controller, brain and
 	// decision maker and the interpreter of the player's stats.
-	public static GameObject Enemy(string name, Type health, Type brain, Type decisions = null, Type interpreter = null)
+	public static GameObject Enemy(string name, Type health, Type brain, Type decisions = null, Type interpreter = null, bool prefab = false)
 	{
-		GameObject e = Wizard(name, "Enemy", EnemySpot, 270f, health, false);
+		GameObject e = Wizard(name, "Enemy", EnemySpot, 270f, health, false, prefab);
 		e.AddComponent(brain);
 		e.AddComponent(decisions ?? typeof(WizardAIDecisionMaker));
 		e.AddComponent(interpreter ?? typeof(PlayerStatEnemyInterpreter));
@@ -100,9 +100,9 @@ public static class Battle
 		ai.DecisionCastIconIndex = new int[6];
 	}
 
-	static GameObject Wizard(string name, string tag, Vector3 spot, float facing, Type health, bool isAki)
+	static GameObject Wizard(string name, string tag, Vector3 spot, float facing, Type health, bool isAki, bool prefab = false)
 	{
-		GameObject w = Obj(name, null, spot, tag);
+		GameObject w = prefab ? Prefab(name, tag) : Obj(name, null, spot, tag);
 		w.transform.rotation = Quaternion.Euler(0, facing, 0);
 		WizardHealthController whc = (WizardHealthController)w.AddComponent(health);
 		whc.MaxHealth = whc.StartHealth = 100f;

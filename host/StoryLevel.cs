@@ -35,8 +35,6 @@ public static partial class Scenes
 		Referee();
 		Player();
 		ProjectileContainer();
-		GameObject enemy = Enemy("Tessel", typeof(WizardHealthController), typeof(WizardAIController));
-		GameObject bolt = Projectile("TesselBoltProjectile", typeof(ProjectileInteractiveControllerBasicDamage), 2, 20);
-		SingleCasts(enemy.GetComponent<WizardAIController>(), Instance("TesselBolt", typeof(SpellInstanceProjectileBasicDamage), bolt, 15));
+		Enemies.Story[n - 1].Place();
 	}
 }

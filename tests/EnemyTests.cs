@@ -106,7 +106,7 @@ public class EnemyTests
 	[Fact]
 	public void DecisionMakerWeighsBothWizardsHealthDefenceHitsPurgeReactionAndIdle()
 	{
-		WizardHealthController player = null, self = null, other = null;
+		WizardHealthController player = null, self = null;
 		WizardAIDecisionMaker dm = null, idler = null;
 		WizardAIReactionTrigger trigger = null;
 		SpellInstanceProjectileBasicDamage caster = null;
@@ -118,8 +118,7 @@ public class EnemyTests
 			self = RuleScene.Wizard("Enemy", "Enemy", new Vector3(4, 0, 0));
 			dm = Add<WizardAIDecisionMaker>(self.gameObject);
 			trigger = Add<WizardAIReactionTrigger>(Obj("Reaction", self.gameObject, "AIReaction"));
-			other = RuleScene.Wizard("Other", "Enemy", new Vector3(4, 0, 10));
-			idler = Add<WizardAIDecisionMaker>(other.gameObject);
+			idler = Add<WizardAIDecisionMaker>(RuleScene.Wizard("Other", "Enemy", new Vector3(4, 0, 10)).gameObject);
 			idler.ReactionWeighting = 1;
 			idler.IdleChanceGrowth = 1;
 			idler.IdleChanceMax = 1;
@@ -127,7 +126,7 @@ public class EnemyTests
 		});
 		// Nothing weighs: attack (6).
 		Assert.Equal(6, dm.ConditionChecks());
-		// Below its threshold (half health) the player weighs 1 - health / threshold, times the weighting.
+		// Below its threshold (half health) a wizard weighs 1 - health / (max * threshold), times the weighting.
 		dm.PlayerHealthWeighting = 2;
 		player.health = 20;
 		Assert.Equal(1, dm.ConditionChecks());
@@ -195,6 +194,7 @@ public class EnemyTests
 		int[] down = picks(new[] { 0f, 0f, 1f }, new[] { 0f, 0f, -0.5f });
 		Assert.InRange(down[0], 400, 600);
 		Assert.Equal(0, down[1]);
+		// Spells past ProjectileComboExclusiveNumber are never single casts.
 		ai.ProjectileComboExclusiveNumber = 1;
 		Assert.Equal(0, picks(new[] { 0f, 1f, 0f }, new[] { 0f, 2f, 0f })[2]);
 	}
@@ -362,11 +362,11 @@ public class EnemyTests
 		game.Host.Wait(0.1f);
 		Assert.False(glow.isPlaying);
 		Assert.Equal("", Announced());
-		Assert.Empty(Casts(game, 10).Where(c => c.StartsWith("Cinderstone")));
+		Assert.DoesNotContain(Casts(game, 10), c => c.StartsWith("Cinderstone"));
 		NoExceptions(game);
 		game = Level(1);
 		Health("Player").takeProjectileDamage(1000);
-		Assert.Empty(Casts(game, 10).Where(c => c.StartsWith("Tessel")));
+		Assert.DoesNotContain(Casts(game, 10), c => c.StartsWith("Tessel"));
 		Assert.Contains("Defeated", game.Run("show"));
 		NoExceptions(game);
 	}

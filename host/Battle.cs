@@ -74,14 +74,15 @@ public static class Battle
 	}
 
 	// The enemy placed in the scene, facing the player, with its health controller, brain and
-	// decision maker and the interpreter of the player's stats.
-	public static GameObject Enemy(string name, Type health, Type brain, Type decisions = null, Type interpreter = null)
+	// decision maker, the interpreter of the player's stats and its reaction trigger (inert unless
+	// its decision maker weighs reactions).
+	public static GameObject Enemy(string name, Type health, Type brain, Type decisions = null, Type interpreter = null, bool prefab = false, Type reaction = null)
 	{
-		GameObject e = Wizard(name, "Enemy", EnemySpot, 270f, health, false);
+		GameObject e = Wizard(name, "Enemy", EnemySpot, 270f, health, false, prefab);
 		e.AddComponent(brain);
 		e.AddComponent(decisions ?? typeof(WizardAIDecisionMaker));
 		e.AddComponent(interpreter ?? typeof(PlayerStatEnemyInterpreter));
-		Catalogue.Reaction(e);
+		Catalogue.Reaction(e, reaction ?? typeof(WizardAIReactionTrigger));
 		return e;
 	}
 
@@ -107,9 +108,9 @@ public static class Battle
 		ai.DecisionCastIconIndex = new int[6];
 	}
 
-	static GameObject Wizard(string name, string tag, Vector3 spot, float facing, Type health, bool isAki)
+	static GameObject Wizard(string name, string tag, Vector3 spot, float facing, Type health, bool isAki, bool prefab = false)
 	{
-		GameObject w = Obj(name, null, spot, tag);
+		GameObject w = prefab ? Prefab(name, tag) : Obj(name, null, spot, tag);
 		w.transform.rotation = Quaternion.Euler(0, facing, 0);
 		WizardHealthController whc = (WizardHealthController)w.AddComponent(health);
 		whc.MaxHealth = whc.StartHealth = 100f;

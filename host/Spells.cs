@@ -39,10 +39,10 @@ public static class Catalogue
 
 	// An inert reaction trigger in front of the enemy: the player's beam stops on it (it takes any
 	// other hit but the player for a projectile) and drains what flies between.
-	public static void Reaction(GameObject enemy)
+	public static void Reaction(GameObject enemy, System.Type trigger)
 	{
 		GameObject go = Obj("Reaction", enemy, new Vector3(0, 0, 1.5f), "AIReaction");
-		Add<WizardAIReactionTrigger>(go);
+		go.AddComponent(trigger);
 		Box(go, new Vector3(4, 4, 0.5f), true);
 	}
 

@@ -1,8 +1,9 @@
+using System.Linq;
 using UnityEngine;
 using static Build;
 using static Battle;
 
-// Scene 23: the challenge. The spell book (the coach's spells locked by the best score), then
+// Scene 23: the challenge. The spell book (Ray and Seal locked by the best score), then
 // enemies summoned one after another from ChallengeEnemies(), never one of the last five again,
 // the kill count in a tab at the bottom right; a fizzle costs a token or 30 health; at the
 // player's death the rating and the count, Retry and the main menu.
@@ -25,8 +26,7 @@ public static partial class Scenes
 		Look(gh.SpawnParticles[0], "SummonSmoke");
 		Add<DestroyAfterTimeout>(gh.SpawnParticles[0]).timeout = 2f;
 		gh.StartingDifficulty = 1;
-		GameObject[] pages = Spells();
-		GameLogicController glc = GameRef(2, gh.gameObject, SpellBook(pages[0], pages[1], CoachPage(5, 10)));
+		GameLogicController glc = GameRef(2, gh.gameObject, SpellBook(Spells()));
 		PlayerStatReportUnlockChallenge report = Add<PlayerStatReportUnlockChallenge>(glc.gameObject);
 		report.postStatUnlockPrefab = Prefab("postStatUnlockPrefab");
 		Add<PostStatUnlockChallengeScript>(report.postStatUnlockPrefab).guiSkin = Skin("UnlockSkin");
@@ -40,37 +40,10 @@ public static partial class Scenes
 		ProjectileContainer();
 	}
 
-	// The challenge's enemies: prefabs with the base brain, each casting its own bolts.
+	// The challenge's enemies, as prefabs: the five brains no story level uses and level 5's
+	// Gravor, as the no-repeat pick needs more than five.
 	static GameObject[] ChallengeEnemies()
 	{
-		GameObject ward = ChallengeEnemy("WardAdept", 3, 25, 30);
-		WizardAIDecisionMaker waidm = ward.GetComponent<WizardAIDecisionMaker>();
-		waidm.DefensiveGrowth = 0.2f;
-		waidm.DefensiveWeighting = 0.5f;
-		ward.GetComponent<WizardAIController>().ProjectileWardValue = 25f;
-		return new[] {
-			ChallengeEnemy("FireAdept", 1, 60, 15), ChallengeEnemy("WaterAdept", 2, 40, 10), ChallengeEnemy("EarthAdept", 3, 90, 20),
-			ChallengeEnemy("FrostAdept", 4, 30, 12), ChallengeEnemy("StormAdept", 1, 30, 8, 4, 30, 8), ward };
-	}
-
-	// An enemy prefab casting a bolt for each (element, mass, damage) triple; a harder challenge
-	// gives it more health and a quicker mind.
-	static GameObject ChallengeEnemy(string name, params int[] bolts)
-	{
-		GameObject e = Wizard(name, "Enemy", EnemySpot, 270f, typeof(WizardHealthController), false, true);
-		WizardAIController ai = Add<WizardAIController>(e);
-		Add<WizardAIDecisionMaker>(e);
-		Add<PlayerStatEnemyInterpreter>(e);
-		GameObject[] spells = new GameObject[bolts.Length / 3];
-		for (int i = 0; i < spells.Length; i++)
-		{
-			string bolt = name + "Bolt" + (i == 0 ? "" : "" + i);
-			GameObject projectile = Projectile(bolt + "Projectile", typeof(ProjectileInteractiveControllerBasicDamage), bolts[3 * i], bolts[3 * i + 1]);
-			spells[i] = Instance(bolt, typeof(SpellInstanceProjectileBasicDamage), projectile, bolts[3 * i + 2]);
-		}
-		SingleCasts(ai, spells);
-		ai.AIDifficultyHealthModifier = 20f;
-		ai.castDelayModifierAdditive = -0.5f;
-		return e;
+		return Enemies.ChallengeBrains.Concat(new[] { Enemies.Story[5 - 1] }).Select(f => f.Prefab()).ToArray();
 	}
 }

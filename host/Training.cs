@@ -17,7 +17,7 @@ public static partial class Scenes
 		null,
 		"Land three hits within five seconds.",
 		"Hit the dummy with all four elements.",
-		"Land three combos: send Empower into a flying Fireball.",
+		"Land three combos: send a Fireball after a slow Ripple.",
 		null };
 
 	static void Training(int n)
@@ -25,8 +25,7 @@ public static partial class Scenes
 		Camera();
 		GameHandlerTraining gh = Handler<GameHandlerTraining>(true);
 		gh.trainingTextBackdrop = Hud("trainingTextBackdrop", 256, 256);
-		GameObject[] pages = Spells();
-		GameRef(2, gh.gameObject, SpellBook(pages[0], pages[1], CoachPage()));
+		GameRef(2, gh.gameObject, SpellBook(Spells()));
 		Referee();
 		Player();
 		ProjectileContainer();
@@ -78,30 +77,5 @@ public static partial class Scenes
 		GameObject go = Projectile(name, typeof(ProjectileInteractiveControllerBasicDamage), element, mass);
 		go.GetComponent<ProjectileInteractiveController>().DamageValue = damage;
 		return go;
-	}
-
-	// Two more spells: Empower, a quick light bolt that lends its strength to the bolt it catches
-	// up with (a combo), and Boulder, a slow heavy earth bolt. Both launch their own projectile
-	// (no SpellExecutionInstance for the cast animation), so they play the self cast. Given
-	// scores, the entries are challenge-locked and open at them.
-	static GameObject CoachPage(params int[] challengeScores)
-	{
-		TargetHandlerInteractProjectileDamageModifierDelta empower = Pattern<TargetHandlerInteractProjectileDamageModifierDelta>("Empower", 2, 0.5f, 1f, 1.5f,
-			-6, 0, -3, 0, 0, 0, 3, 0, 6, 0);
-		empower.projectile = Projectile("EmpowerProjectile", typeof(ProjectileInteractiveControllerBasicDamage), 2, 10, 13);
-		TargetHandlerInteractProjectile boulder = Pattern<TargetHandlerInteractProjectile>("Boulder", 3, 15, 30, 40,
-			-4, 3, -2, 0, 0, -3, 2, 0, 4, 3);
-		boulder.projectile = Projectile("BoulderProjectile", typeof(ProjectileInteractiveControllerBasicDamage), 3, 90, 8);
-		empower.SelfCastSpell = boulder.SelfCastSpell = true;
-		GameObject[] entries = {
-			Entry(empower.gameObject, 2, 0, "A quick spark: it makes the bolt it catches hit harder."),
-			Entry(boulder.gameObject, 3, 0, "A slow rock that crushes lighter bolts.") };
-		for (int i = 0; i < challengeScores.Length; i++)
-		{
-			EntryManager em = entries[i].GetComponent<EntryManager>();
-			em.challengeLocked = true;
-			em.unlockedLevel = challengeScores[i];
-		}
-		return Page("CoachPage", entries);
 	}
 }

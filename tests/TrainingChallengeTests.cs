@@ -9,25 +9,39 @@ public class TrainingChallengeTests
 {
 	const string Profile = "FirstEverRun int 1\nPatternScaleValue float 0.5\nNodeScaleValues float 1\n" +
 		"SelectionRadialSize float 0.38\nMenuIngameButtonSize float 0.15\nTrainingTabSize float 0.3\nChallengeTabSize float 0.2\n";
-	// The radial's icons with two spells, and with four.
-	const string Fire2 = "click 81,121", Frost2 = "click 28,143", Fire4 = "click 236,52", Frost4 = "click 200,137", Empower4 = "click 134,204", Boulder4 = "click 48,240";
-	const string Fizzle = "drag Fireball/Node0 Fireball/Node1", Tab = "gui Box (909,653 77x77) ";
+	const string Tab = "gui Box (909,653 77x77) ";
+	// The spell book's attack page (its first) and the loadout slots.
+	static readonly Dictionary<string, string> BookIcon = new Dictionary<string, string> {
+		{ "Fireball", "401,563" }, { "FrostShard", "579,563" }, { "Boulder", "758,563" }, { "Ripple", "585,290" } };
+	static readonly string[] Slots = { "84,172", "84,315", "84,458", "84,590" };
+	string[] loadout;
 
-	static string Trace(string spell)
+	static string Trace(string spell, int nodes = 5)
 	{
-		return "drag " + string.Join(" ", Enumerable.Range(0, 5).Select(i => spell + "/Node" + i));
+		return "drag " + string.Join(" ", Enumerable.Range(0, nodes).Select(i => spell + "/Node" + i));
 	}
 
-	// Scene n from its spell book: Fireball and FrostShard in the first two slots (and with the
-	// coach's page, Empower and Boulder in the last two), the battle started and its countdown over.
-	static Game Battle(int n, string prefs = "SNCompleted int 1\n", bool coach = false)
+	// Scene n from its spell book: the spells (Fireball and FrostShard if none) in the slots from
+	// the top, the battle started and its countdown over.
+	Game Battle(int n, string prefs = "SNCompleted int 1\n", params string[] spells)
 	{
+		loadout = spells.Length > 0 ? spells : new[] { "Fireball", "FrostShard" };
 		Game game = new Game(Profile + prefs);
-		game.Run("load " + n, "wait 0.2", "drag 401,563 84,172", "drag 579,563 84,315");
-		if (coach) game.Run("click 717,677", "drag 401,563 84,458", "drag 579,563 84,590");
+		game.Run("load " + n, "wait 0.2");
+		for (int i = 0; i < loadout.Length; i++) game.Run("drag " + BookIcon[loadout[i]] + " " + Slots[i]);
 		game.Run("click 900,128", "wait 3");
 		return game;
 	}
+
+	// Picks the spell by its key (Alpha1 the last slot filled), traces its nodes (two fizzle),
+	// then runs the commands after.
+	string Cast(Game game, string spell, int nodes, params string[] after)
+	{
+		string key = "key Alpha" + (loadout.Length - System.Array.IndexOf(loadout, spell));
+		return game.Run(new[] { key, Trace(spell, nodes) }.Concat(after).ToArray());
+	}
+
+	string Cast(Game game, string spell, params string[] after) { return Cast(game, spell, 5, after); }
 
 	static T Enemy<T>() where T : Component { return GameObject.FindWithTag("Enemy").GetComponent<T>(); }
 
@@ -39,9 +53,10 @@ public class TrainingChallengeTests
 		Assert.Contains("guitexture trainingTextBackdrop(Clone) (794,0 230x230)", tab);
 		Assert.Contains("gui Box (805,576 207x39) Casting Accuracy: 00 %", tab);
 		Assert.Contains("gui Box (805,638 207x77) Land three hits within five seconds.", tab);
-		Assert.Contains("Casting Accuracy: 100 %", game.Run(Fire2, Trace("Fireball"), "show"));
-		Assert.Contains("Casting Accuracy: 40 %", game.Run("wait 0.5", Frost2, Fizzle.Replace("Fireball", "FrostShard"), "show"));
-		game.Run(Trace("FrostShard"), "wait 3", Fire2, Trace("Fireball"), "wait 8");
+		Assert.Contains("Casting Accuracy: 100 %", Cast(game, "Fireball", "show"));
+		Assert.Contains("Casting Accuracy: 40 %", Cast(game, "FrostShard", 2, "wait 0.5", "show"));
+		Cast(game, "FrostShard", "wait 3");
+		Cast(game, "Fireball", "wait 8");
 		string victory = game.Run("show");
 		Assert.Contains("gui Box (389,38 245x94) Victory", victory);
 		Assert.Contains("gui Button (614,614 307x115) Resume", victory);
@@ -54,11 +69,15 @@ public class TrainingChallengeTests
 	[Fact]
 	public void CoachedDummyThreeCountsOnlyCombosAndItsLevelEndsAtTheMenu()
 	{
-		Game game = Battle(27, coach: true);
+		Game game = Battle(27, spells: new[] { "Fireball", "Ripple" });
 		Assert.Contains("Combos left: 3", game.Run("show"));
-		game.Run(Fire4, Trace("Fireball"), "wait 3");
-		Assert.Contains("Combos left: 3", game.Run("show"));
-		for (int i = 0; i < 3; i++) game.Run(Fire4, Trace("Fireball"), "wait 0.3", Empower4, Trace("Empower"), "wait 3");
+		Assert.Contains("Combos left: 3", Cast(game, "Fireball", "wait 3", "show"));
+		// The Fireball catches the slow Ripple and hits 1.5 times harder.
+		for (int i = 0; i < 3; i++)
+		{
+			Cast(game, "Ripple", "wait 1");
+			Cast(game, "Fireball", "wait 8");
+		}
 		string victory = game.Run("wait 5", "show");
 		Assert.Contains("Victory", victory);
 		Assert.Contains("gui Button (614,614 307x115) MainMenu", victory);
@@ -87,10 +106,13 @@ public class TrainingChallengeTests
 	[Fact]
 	public void CoachedDummyTwoFallsOnlyToTheFourthElement()
 	{
-		Game game = Battle(26, coach: true);
-		game.Run(Fire4, Trace("Fireball"), "wait 3", Fire4, Trace("Fireball"), "wait 3", Frost4, Trace("FrostShard"), "wait 3", Empower4, Trace("Empower"), "wait 1");
+		Game game = Battle(26, spells: new[] { "Fireball", "FrostShard", "Boulder", "Ripple" });
+		Cast(game, "Fireball", "wait 3");
+		Cast(game, "Fireball", "wait 3");
+		Cast(game, "FrostShard", "wait 0.5");
+		Cast(game, "Boulder", "wait 4");
 		Assert.False(Enemy<WizardHealthController>().isDisabled);
-		game.Run(Boulder4, Trace("Boulder"), "wait 5");
+		Cast(game, "Ripple", "wait 6");
 		Assert.True(Enemy<WizardHealthController>().isDisabled);
 		Assert.Contains("Victory", game.Run("wait 5", "show"));
 	}
@@ -114,14 +136,18 @@ public class TrainingChallengeTests
 	public void ChallengeSummonsEnemyAfterEnemyCountsKillsAndAtDeathShowsTheRatingKeepsTheScoreAndRetries()
 	{
 		Game game = Battle(23);
-		string first = game.Run("wait 2", "show");
-		Assert.Contains(Tab + "0", first);
-		Assert.Contains("object StormAdept(Clone) ", first);
-		string shown = first;
+		string shown = game.Run("wait 2", "show");
+		Assert.Contains(Tab + "0", shown);
+		Assert.Contains("object Jill(Clone) ", shown);
 		for (int i = 0; i < 10 && !shown.Contains(Tab + "1"); i++)
-			shown = game.Run(Fire2, Trace("Fireball"), Frost2, Trace("FrostShard"), "wait 3", "show");
-		Assert.Contains("object FireAdept(Clone) ", game.Run("wait 3", "show"));
-		game.Run(Fire2, Fizzle, Fizzle, Fizzle, Fizzle, Fizzle);
+		{
+			Cast(game, "Fireball");
+			shown = Cast(game, "FrostShard", "wait 3", "show");
+		}
+		Assert.Contains("object SummonSmoke(Clone)", shown);
+		Assert.DoesNotContain("object Jill(Clone) ", game.Run("wait 3", "show"));
+		Cast(game, "Fireball", 2);
+		for (int i = 0; i < 4; i++) game.Run(Trace("Fireball", 2));
 		string end = game.Run("wait 6", "show");
 		Assert.Contains("gui Box (10,644 444x98) Rating: Apprentice", end);
 		Assert.Contains("gui Box (205,38 614x115) Enemies Defeated: 1", end);
@@ -142,10 +168,12 @@ public class TrainingChallengeTests
 			WizardHealthController enemy = Enemy<WizardHealthController>();
 			if (enemy == null || enemy.isPaused || enemy.isDead) continue;
 			met.Add(enemy.gameObject);
-			Assert.Equal(120f, enemy.MaxHealth);
+			// The starting difficulty adds 20 health to every enemy; Gravor has 110 of its own.
+			Assert.Equal(enemy.name == "Gravor(Clone)" ? 130f : 120f, enemy.MaxHealth);
 			enemy.takeProjectileDamage(500);
 		}
 		Assert.Equal(12, met.Count);
+		Assert.Equal(6, met.Select(e => e.name).Distinct().Count());
 		for (int i = 5; i < met.Count; i++)
 			Assert.Equal(6, met.Skip(i - 5).Take(6).Select(e => e.name).Distinct().Count());
 		Game.Find("Player").GetComponent<WizardHealthController>().addHealth(-100);
@@ -163,10 +191,10 @@ public class TrainingChallengeTests
 			Game game = Battle(n);
 			WizardHealthController player = Game.Find("Player").GetComponent<WizardHealthController>();
 			PlayerSpellTokenHandler tokens = Game.Find("Player").GetComponentInChildren<PlayerSpellTokenHandler>();
-			game.Run(Fire2, Fizzle);
+			Cast(game, "Fireball", 2);
 			Assert.Equal(n == 23, !tokens.TokenCheck(1));
 			Assert.Equal(100f, player.health);
-			game.Run(Fizzle);
+			game.Run(Trace("Fireball", 2));
 			Assert.Equal(n == 23 ? 70f : 100f, player.health);
 		}
 	}
@@ -174,13 +202,14 @@ public class TrainingChallengeTests
 	[Fact]
 	public void ChallengeLockedSpellsOpenAtTheirScoresAndTrainingOpensEverySpell()
 	{
-		string Book(int n, string prefs) { return new Game(Profile + prefs).Run("load " + n, "wait 0.2", "click 717,677", "show"); }
-		string challenge = Book(23, "ChallengeLevelScore int 5\n");
-		Assert.Contains("AbilityIGUI (328,490 146x146) EmpowerIcon", challenge);
-		Assert.Contains("AbilityIGUI (506,490 146x146) LockedIcon", challenge);
-		Assert.Contains("AbilityIGUI (506,490 146x146) BoulderIcon", Book(23, "ChallengeLevelScore int 10\n"));
-		string training = Book(24, "ChallengeLevelScore int 0\nSNCompleted int 0\n");
-		Assert.DoesNotContain("LockedIcon", training);
-		Assert.DoesNotContain("LockedIcon", new Game(Profile + "SNCompleted int 0\n").Run("load 24", "wait 0.2", "show"));
+		// The power page's first entry, Ray, opens at a best score of 5; the hex page's sixth, Seal, at 10.
+		string Book(int n, string prefs) { return new Game(Profile + prefs).Run("load " + n, "wait 0.2", "click 717,677", "show", "click 921,677", "show"); }
+		Assert.Contains("AbilityIGUI (328,490 146x146) LockedIcon", Book(23, "ChallengeLevelScore int 4\n"));
+		string five = Book(23, "ChallengeLevelScore int 5\n");
+		Assert.Contains("AbilityIGUI (328,490 146x146) RayIcon", five);
+		Assert.Contains("AbilityIGUI (777,353 146x146) LockedIcon", five);
+		Assert.Contains("AbilityIGUI (777,353 146x146) SealIcon", Book(23, "ChallengeLevelScore int 10\n"));
+		Game training = new Game(Profile + "SNCompleted int 0\n");
+		Assert.DoesNotContain("LockedIcon", training.Run("load 24", "wait 0.2", "show", "click 512,677", "show", "click 717,677", "show", "click 921,677", "show"));
 	}
 }

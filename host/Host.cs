@@ -200,14 +200,55 @@ public class Host
 			if (mesh != null) sb.AppendLine("textmesh " + Path(go) + " \"" + mesh.text + "\"");
 			ParticleSystem ps = go.GetComponent<ParticleSystem>();
 			if (ps != null && ps.isPlaying) sb.AppendLine("particles " + Path(go) + " playing");
+			string state = State(go, cam);
 			Renderer r = go.GetComponent<Renderer>();
 			Collider c = go.GetComponent<Collider>();
-			if ((r == null && c == null) || cam == null) continue;
+			if ((r == null && c == null) || cam == null)
+			{
+				if (state != "") sb.AppendLine("state " + Path(go) + state);
+				continue;
+			}
 			Vector3 s = cam.WorldToScreenPoint(go.transform.position);
 			bool onScreen = s.z > 0 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
 			string material = r == null ? "-" : r.sharedMaterials.Length == 0 || r.sharedMaterials[0] == null ? "(none)" : Material(r.sharedMaterials[0]);
 			sb.AppendLine("object " + Path(go) + " " + material + " at " + F(s.x) + "," + F(s.y) + " " + (onScreen && (r == null || r.enabled) ? "visible" : "hidden"));
+			if (state != "") sb.AppendLine("state " + Path(go) + state);
 		}
+		return sb.ToString();
+	}
+
+	static string G(float f) { string s = f.ToString("0.##", CultureInfo.InvariantCulture); return s == "-0" ? "0" : s; }
+
+	static string V(Vector3 v) { return G(v.x) + "," + G(v.y) + "," + G(v.z); }
+
+	// What the effect scripts change beyond place and look: an object's turn (in the world) and
+	// scale, tint and scrolled texture, a line's far end; a legacy emitter and its force, a light,
+	// the animation playing.
+	static string State(GameObject go, Camera cam)
+	{
+		StringBuilder sb = new StringBuilder();
+		Renderer r = go.GetComponent<Renderer>();
+		if (r != null || go.GetComponent<Collider>() != null)
+		{
+			Vector3 e = go.transform.eulerAngles;
+			int x = (int)Math.Round(Mathf.DeltaAngle(0, e.x)), y = (int)Math.Round(Mathf.DeltaAngle(0, e.y)), z = (int)Math.Round(Mathf.DeltaAngle(0, e.z));
+			if (x != 0 || y != 0 || z != 0) sb.Append(" turned " + x + "," + y + "," + z);
+			if (V(go.transform.localScale) != "1,1,1") sb.Append(" scale " + V(go.transform.localScale));
+		}
+		Material m = r == null || r.sharedMaterials.Length == 0 ? null : r.sharedMaterials[0];
+		if (m != null && m.GetColor("_TintColor").a != 1f) sb.Append(" tint " + G(m.GetColor("_TintColor").a));
+		Vector2 uv = m == null ? new Vector2(0, 0) : m.GetTextureOffset("_MainTex");
+		if (G(uv.x) + "," + G(uv.y) != "0,0") sb.Append(" uv " + G(uv.x) + "," + G(uv.y));
+		LineRenderer line = r as LineRenderer;
+		if (line != null && cam != null) { Vector3 s = cam.WorldToScreenPoint(line.positions[1]); sb.Append(" line to " + F(s.x) + "," + F(s.y)); }
+		ParticleEmitter pe = go.GetComponent<ParticleEmitter>();
+		if (pe != null) sb.Append((pe.emit && pe.maxEmission > 0 ? " emitting" : " still") + " size " + G(pe.maxSize));
+		ParticleAnimator pa = go.GetComponent<ParticleAnimator>();
+		if (pa != null) sb.Append(" force " + V(pa.force));
+		Light light = go.GetComponent<Light>();
+		if (light != null) sb.Append(" light " + G(light.intensity));
+		Animation a = go.GetComponent<Animation>();
+		if (a != null && a.isPlaying) sb.Append(" anim " + a.playing);
 		return sb.ToString();
 	}
 

@@ -34,6 +34,8 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color color) { colors[propertyName] = color; }
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : new Color(1, 1, 1, 1); }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
+		// Hook for the host: the offset a script set.
+		public Vector2 GetTextureOffset(string propertyName) { Vector2 o; offsets.TryGetValue(propertyName, out o); return o; }
 	}
 
 	public class Renderer : Component

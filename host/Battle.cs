@@ -24,6 +24,7 @@ public static class Battle
 		GameObject fps = Obj("HUDFPS", cam, new Vector3(0.02f, 0.97f, 0) - CameraSpot);
 		Add<GUIText>(fps);
 		Add<HUDFPS>(fps).turnOn = true;
+		Fx.Hud(cam);
 		return cam;
 	}
 
@@ -83,6 +84,7 @@ public static class Battle
 		e.AddComponent(decisions ?? typeof(WizardAIDecisionMaker));
 		e.AddComponent(interpreter ?? typeof(PlayerStatEnemyInterpreter));
 		Catalogue.Reaction(e, reaction ?? typeof(WizardAIReactionTrigger));
+		Fx.Target(e);
 		return e;
 	}
 
@@ -169,6 +171,7 @@ public static class Battle
 		Add<ParticleSystem>(ta.glowEffect);
 		Add<ParticleSystem>(ta.dustEffect = Obj("Dust", t, Vector3.zero));
 		Add<ParticleSystem>(ta.explodeEffect = Obj("Explode", t, Vector3.zero));
+		Fx.Token(t);
 		return t;
 	}
 
@@ -384,6 +387,7 @@ public static class Battle
 		si.visualCastEffects = Prefab(name + "CastEffects");
 		Add<SpellEffects>(si.visualCastEffects);
 		kind.GetField("projectile").SetValue(si, projectile);
+		Fx.Cast(si.visualCastEffects, projectile.CompareTag("Element4"));
 		return go;
 	}
 
@@ -401,6 +405,7 @@ public static class Battle
 		pic.SpellBuffEffect = Prefab("SpellBuffEffect");
 		Add<ParticleHandlerShuriken>(pic.SpellBuffEffect);
 		pic.spellCastSound = Clip(name + "Cast");
+		Fx.Projectile(go);
 		return go;
 	}
 

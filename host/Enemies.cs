@@ -297,6 +297,7 @@ public static class Enemies
 		GameObject glow = Obj("Glow", e, Vector3.zero);
 		Add<ParticleSystem>(glow).isPlaying = true;
 		Add<TurnOffEffectParticle>(glow);
+		Fx.Elemental(e);
 		WizardAIDecisionMaker dm = e.GetComponent<WizardAIDecisionMaker>();
 		dm.DefensiveGrowth = 0.1f;
 		dm.DefensiveWeighting = 0.3f;

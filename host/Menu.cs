@@ -28,6 +28,7 @@ static class MainMenu
 		mover.minSpeed = 120f;
 		Add<CameraShake>(cam);
 		Fade(cam);
+		Fx.Backdrop();
 		GUIFontManager fonts = Add<GUIFontManager>(cam);
 		fonts.guiFontStoragePrefab = Prefab("GUIFontStorage");
 		GUIFontStorage storage = Add<GUIFontStorage>(fonts.guiFontStoragePrefab);

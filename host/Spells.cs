@@ -66,10 +66,12 @@ public static class Catalogue
 		fire.projectile = Bolt<ProjectileInteractiveControllerBasicDamage>("FireballProjectile", 1, 60).gameObject;
 		SpellInstanceProjectileBasicDamage frost = Caster<SpellInstanceProjectileBasicDamage>("FrostShardInstance");
 		frost.projectile = Bolt<ProjectileInteractiveControllerBasicDamage>("FrostShardProjectile", 4, 40).gameObject;
+		Fx.Cast(frost.visualCastEffects, true);
 		SpellInstanceProjectileModifyMass boulder = Caster<SpellInstanceProjectileModifyMass>("BoulderInstance");
 		ProjectileInteractiveControllerBasicDamageInterrupt stone = Bolt<ProjectileInteractiveControllerBasicDamageInterrupt>("BoulderProjectile", 3, 60);
 		stone.concussionEffects = Prefab("concussionEffects");
 		Look(stone.concussionEffects, "concussionEffects");
+		Fx.Boulder(stone);
 		boulder.projectile = stone.gameObject;
 		boulder.baseDamageValue = 15;
 		boulder.medianMassValue = 60;
@@ -153,6 +155,7 @@ public static class Catalogue
 		beam.massDamagePerSec = 40;
 		beam.tickTime = 0.25f;
 		beam.liveTime = 3;
+		Fx.Beam(beam);
 		SpellInstanceRepeatSpawner volley = Caster<SpellInstanceRepeatSpawner>("VolleyInstance");
 		ProjectileInteractiveControllerBasicDamageMana dart = Bolt<ProjectileInteractiveControllerBasicDamageMana>("VolleyProjectile", 1, 20);
 		dart.manaDamage = 5;
@@ -255,6 +258,7 @@ public static class Catalogue
 		T si = Add<T>(Prefab(name));
 		si.visualCastEffects = Prefab(name + "CastEffects");
 		Add<SpellEffects>(si.visualCastEffects);
+		Fx.Cast(si.visualCastEffects, false);
 		return si;
 	}
 

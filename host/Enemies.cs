@@ -27,10 +27,14 @@ public class Foe
 	// The enemy standing in the scene, facing the player.
 	public GameObject Place() { return Make(false); }
 
-	// The enemy as a prefab, for a level that spawns it (the challenge's EnemyList).
+	// The enemy as a prefab, for a level that spawns it (an EnemyList).
 	public GameObject Prefab() { return Make(true); }
 
-	GameObject Make(bool prefab)
+	// Sets the story level's battle up: this enemy stands in the scene (the kinds of level in
+	// host/LevelKinds.cs spawn theirs).
+	public virtual void Stage(GameLogicController glc, GameObject handler) { Place(); }
+
+	protected virtual GameObject Make(bool prefab)
 	{
 		GameObject e = Enemy(Name, Health, Brain, Decisions, Interpreter, prefab, Reaction);
 		WizardHealthController whc = e.GetComponent<WizardHealthController>();
@@ -40,8 +44,9 @@ public class Foe
 	}
 }
 
-// The enemies: story level n fights Story[n - 1] (change an entry to give a level another enemy),
-// and the brains no story level uses wait in ChallengeBrains for the challenge's EnemyList.
+// The enemies: story level n fights Story[n - 1] (change an entry to give a level another enemy,
+// or another kind of level: host/LevelKinds.cs), and the brains no story level places wait in
+// ChallengeBrains for the challenge's EnemyList.
 // Elements: 1 fire, 2 water, 3 earth, 4 frost. Decisions: 0 reaction, 1 player health, 2 self
 // health, 3 defensive, 4 take hit, 5 purge, 6 attack, 500 idle (a taunt).
 public static class Enemies
@@ -59,19 +64,19 @@ public static class Enemies
 		new Foe("Tidewarden", typeof(WizardAIControllerWaterDefensive1), Plain, null, Tidewarden) { MaxHealth = 110 },
 		new Foe("Somnus", typeof(WizardAIControllerEarthDream1), Plain, Trigger, Somnus) { MaxHealth = 120 },
 		new Foe("Blaze", typeof(WizardAIControllerFireEnemy2), Plain, null, Blaze) { MaxHealth = 120 },
-		new Foe("Undine", typeof(WizardAIControllerWaterCounter1), Plain, null, Undine) { MaxHealth = 120 },
+		new Waves(true, new Runners(0, 1, 0), new Runners(1, 0, 1, 0)),
 		new Foe("Bastion", typeof(WizardAIControllerEarthDefensive1), Plain, null, Bastion) { MaxHealth = 130 },
 		new Foe("Shellfire", typeof(WizardAIControllerFireTurtleEnemy1), Plain, null, Shellfire) { MaxHealth = 130 },
 		new Foe("Marisca", typeof(WizardAIControllerWaterDefensiveEnemy), Plain, null, Marisca) { MaxHealth = 130 },
 		new Foe("Reverie", typeof(WizardAIControllerEarthDreamCounter1), Plain, null, Reverie) { MaxHealth = 140 },
-		new Foe("Cinderstone", typeof(WizardAIControllerEarthFire1), Plain, null, Cinderstone) { MaxHealth = 140, Health = typeof(WizardHealthControllerElemental) },
+		new Waves(false, new Golem()),
 		new Foe("Crosswind", typeof(WizardAIControllerCrossLowCombo1), Plain, null, Crosswind) { MaxHealth = 140 },
 		new Foe("Retort", typeof(WizardAIControllerCounterAttackEnemy1), Plain, null, Retort) { MaxHealth = 150 },
 		new Foe("Mirror", typeof(WizardAIControllerDamageReturnEnemy1), Plain, Trigger, Mirror) { MaxHealth = 150 },
 		new Foe("Crossfang", typeof(WizardAIControllerCrossLowComboEnemy1), Plain, null, Crossfang) { MaxHealth = 150 },
 		new Foe("Grudge", typeof(WizardAIControllerDamageCounterEnemy1), Plain, Counter, Grudge) { MaxHealth = 160 },
 		new Foe("Hydra", typeof(WizardAIControllerHighCombosEnemy1), Plain, Counter, Hydra) { MaxHealth = 160 },
-		new Foe("Jack", typeof(WizardAIControllerJackTradesEnemy2), Plain, null, Jack) { MaxHealth = 170 },
+		new Boss("Jack", typeof(WizardAIControllerJackTradesEnemy2), Plain, null, Jack) { MaxHealth = 170 },
 	};
 
 	public static readonly Foe[] ChallengeBrains = {
@@ -80,6 +85,9 @@ public static class Enemies
 		new Foe("Rill", typeof(WizardAIControllerWaterStandard1), Plain, null, Rill),
 		new Foe("Tor", typeof(WizardAIControllerEarthStandard1), Plain, null, Tor),
 		new Foe("Jill", typeof(WizardAIControllerJackTradesEnemy1), Plain, null, Jill),
+		// Displaced by the runners (level 10) and the golem (level 15).
+		new Foe("Undine", typeof(WizardAIControllerWaterCounter1), Plain, null, Undine) { MaxHealth = 120 },
+		new Foe("Cinderstone", typeof(WizardAIControllerEarthFire1), Plain, null, Cinderstone) { MaxHealth = 140, Health = typeof(WizardHealthControllerElemental) },
 	};
 
 	// The first tutorial: one bolt; the fourth hit makes it heal itself once (Tute1Enemy's

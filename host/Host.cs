@@ -204,7 +204,8 @@ public class Host
 			Collider c = go.GetComponent<Collider>();
 			if ((r == null && c == null) || cam == null) continue;
 			Vector3 s = cam.WorldToScreenPoint(go.transform.position);
-			bool onScreen = s.z > 0 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
+			// Past 1000 the engine's default far clip plane hides it.
+			bool onScreen = s.z > 0 && s.z <= 1000 && s.x >= 0 && s.x <= Screen.width && s.y >= 0 && s.y <= Screen.height;
 			string material = r == null ? "-" : r.sharedMaterials.Length == 0 || r.sharedMaterials[0] == null ? "(none)" : Material(r.sharedMaterials[0]);
 			sb.AppendLine("object " + Path(go) + " " + material + " at " + F(s.x) + "," + F(s.y) + " " + (onScreen && (r == null || r.enabled) ? "visible" : "hidden"));
 		}

@@ -3,7 +3,8 @@ using static Build;
 using static Battle;
 
 // Scenes 1..22: a story level. The chapter's lines before the battle, the spell book, the battle
-// against one enemy placed in the scene, the chapter's lines after it, then the victory screen.
+// against the level's enemy placed in the scene or its waves (host/LevelKinds.cs), the chapter's
+// lines after it, then the victory screen.
 public static partial class Scenes
 {
 	static bool storyLevels = Register(1, 22, StoryLevel);
@@ -34,7 +35,8 @@ public static partial class Scenes
 		Referee();
 		Player();
 		ProjectileContainer();
-		Enemies.Story[n - 1].Place();
+		// The demo's handler fights one placed enemy: a level of waves gets the first level's.
+		(Host.demo && Enemies.Story[n - 1] is Waves ? Enemies.Story[0] : Enemies.Story[n - 1]).Stage(glc, handler);
 	}
 
 	// The story's handler; with --demo a GameHandlerDemo takes its place (one fight, then victory).

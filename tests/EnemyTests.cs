@@ -83,9 +83,10 @@ public class EnemyTests
 	[Fact]
 	public void EveryEnemyAnnouncesItsSpellsAndWoundsThePlayerWithinTwentySeconds()
 	{
-		// The story levels, then the challenge's brains in level 2.
+		// The story levels that place a wizard, then the challenge's brains in level 2.
 		for (int k = 1; k <= 22 + Enemies.ChallengeBrains.Length; k++)
 		{
+			if (k <= 22 && Enemies.Story[k - 1] is Waves) continue;
 			Game game = k <= 22 ? Level(k) : Fight(Enemies.ChallengeBrains[k - 23].Brain);
 			string[] spells = Brain().spellInstancePrefabs.Select(s => s.name).ToArray();
 			HashSet<string> icons = new HashSet<string>();

@@ -40,10 +40,10 @@ public static partial class Scenes
 		ProjectileContainer();
 	}
 
-	// The challenge's enemies, as prefabs: the five brains no story level uses and level 5's
-	// Gravor, as the no-repeat pick needs more than five.
+	// The challenge's enemies, as prefabs: the brains no story level uses (more than five, as the
+	// no-repeat pick needs).
 	static GameObject[] ChallengeEnemies()
 	{
-		return Enemies.ChallengeBrains.Concat(new[] { Enemies.Story[5 - 1] }).Select(f => f.Prefab()).ToArray();
+		return Enemies.ChallengeBrains.Select(f => f.Prefab()).ToArray();
 	}
 }

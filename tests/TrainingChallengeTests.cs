@@ -137,15 +137,16 @@ public class TrainingChallengeTests
 	{
 		Game game = Battle(23);
 		string shown = game.Run("wait 2", "show");
+		string first = "object " + Enemy<WizardHealthController>().name + " ";
 		Assert.Contains(Tab + "0", shown);
-		Assert.Contains("object Jill(Clone) ", shown);
+		Assert.Contains(first, shown);
 		for (int i = 0; i < 10 && !shown.Contains(Tab + "1"); i++)
 		{
 			Cast(game, "Fireball");
 			shown = Cast(game, "FrostShard", "wait 3", "show");
 		}
 		Assert.Contains("object SummonSmoke(Clone)", shown);
-		Assert.DoesNotContain("object Jill(Clone) ", game.Run("wait 3", "show"));
+		Assert.DoesNotContain(first, game.Run("wait 3", "show"));
 		Cast(game, "Fireball", 2);
 		for (int i = 0; i < 4; i++) game.Run(Trace("Fireball", 2));
 		string end = game.Run("wait 6", "show");
@@ -168,12 +169,12 @@ public class TrainingChallengeTests
 			WizardHealthController enemy = Enemy<WizardHealthController>();
 			if (enemy == null || enemy.isPaused || enemy.isDead) continue;
 			met.Add(enemy.gameObject);
-			// The starting difficulty adds 20 health to every enemy; Gravor has 110 of its own.
-			Assert.Equal(enemy.name == "Gravor(Clone)" ? 130f : 120f, enemy.MaxHealth);
+			// The starting difficulty adds 20 health to every enemy.
+			Assert.Equal(Enemies.ChallengeBrains.First(f => enemy.name == f.Name + "(Clone)").MaxHealth + 20f, enemy.MaxHealth);
 			enemy.takeProjectileDamage(500);
 		}
 		Assert.Equal(12, met.Count);
-		Assert.Equal(6, met.Select(e => e.name).Distinct().Count());
+		Assert.Equal(Enemies.ChallengeBrains.Length, met.Select(e => e.name).Distinct().Count());
 		for (int i = 5; i < met.Count; i++)
 			Assert.Equal(6, met.Skip(i - 5).Take(6).Select(e => e.name).Distinct().Count());
 		Game.Find("Player").GetComponent<WizardHealthController>().addHealth(-100);

@@ -88,6 +88,22 @@ public static class Battle
 		return e;
 	}
 
+	// A beam's parts: a 3 s beam wearing down 40 mass a second, tagged so that the container's
+	// clear switches it off.
+	public static SpellInstanceBeam Beam(SpellInstanceBeam beam)
+	{
+		beam.tag = "RepeatSpawner";
+		Add<AudioSource>(beam.gameObject);
+		beam.beamEdgeObject = Obj("BeamEdge", beam.gameObject);
+		Look(beam.beamEdgeObject, "beamEdgeObject");
+		beam.beamLineSpawnObject = Obj("BeamLine", beam.gameObject);
+		Look(beam.beamLineSpawnObject, "beamLineSpawnObject");
+		beam.massDamagePerSec = 40f;
+		beam.tickTime = 0.25f;
+		beam.liveTime = 3f;
+		return beam;
+	}
+
 	// An AI that only casts single spells, each as likely, announced with its own icon.
 	public static void SingleCasts(WizardAIController ai, params GameObject[] spells)
 	{

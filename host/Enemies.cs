@@ -508,22 +508,8 @@ public static class Enemies
 	{
 		WizardAIController ai = e.GetComponent<WizardAIController>();
 		int n = spells.Length;
-		ai.spellInstancePrefabs = spells;
-		ai.castIcons = new Texture2D[n + 6];
-		ai.EnemySingleCastIconIndex = new int[n];
-		ai.ProjectileSingleCastPercentages = new float[n];
-		ai.ProjectileSingleCastAdjustments = new float[n];
-		ai.ProjectileSingleCastDelay = new float[n];
-		ai.ProjectileSinglePostDelay = new float[n];
-		for (int i = 0; i < n; i++)
-		{
-			ai.castIcons[i] = Tex(spells[i].name + "Icon");
-			ai.EnemySingleCastIconIndex[i] = i;
-			ai.ProjectileSingleCastPercentages[i] = 1f / n;
-			ai.ProjectileSingleCastDelay[i] = 1.5f;
-			ai.ProjectileSinglePostDelay[i] = 1f;
-		}
-		ai.DecisionCastIconIndex = new int[6];
+		SingleCasts(ai, spells);
+		Array.Resize(ref ai.castIcons, n + 6);
 		for (int d = 0; d < 6; d++)
 		{
 			ai.castIcons[n + d] = Tex(decisions[d] + "Icon");

@@ -109,17 +109,7 @@ public static partial class Scenes
 		SpellSpawnerOffset s3 = Add<SpellSpawnerOffset>(Obj("BeamLane", page[6], new Vector3(0, 2, -2)));
 		s3.postPeriod1 = 0.5f;
 		s3.postPeriod2 = 4f;
-		SpellInstanceBeam beam = Caster<SpellInstanceBeam>(s3.gameObject, true);
-		// Tagged so that the container's clear switches the beam off.
-		beam.tag = "RepeatSpawner";
-		Add<AudioSource>(beam.gameObject);
-		beam.beamEdgeObject = Obj("BeamEdge", beam.gameObject);
-		Look(beam.beamEdgeObject, "beamEdgeObject");
-		beam.beamLineSpawnObject = Obj("BeamLine", beam.gameObject);
-		Look(beam.beamLineSpawnObject, "beamLineSpawnObject");
-		beam.massDamagePerSec = 40f;
-		beam.tickTime = 0.25f;
-		beam.liveTime = 3f;
+		SpellInstanceBeam beam = Battle.Beam(Caster<SpellInstanceBeam>(s3.gameObject, true));
 		s3.spawner1 = beam.gameObject;
 		s3.spawner2 = Shooter(s3.gameObject, false, small);
 		Bounds(s3.gameObject, true, false);

@@ -145,16 +145,7 @@ public static class Catalogue
 	// Channels and the modifiers of the next projectiles.
 	static GameObject PowerPage()
 	{
-		SpellInstanceBeam beam = Caster<SpellInstanceBeam>("RayInstance");
-		beam.tag = "RepeatSpawner";
-		Add<AudioSource>(beam.gameObject);
-		beam.beamEdgeObject = Obj("BeamEdge", beam.gameObject);
-		Look(beam.beamEdgeObject, "beamEdgeObject");
-		beam.beamLineSpawnObject = Obj("BeamLine", beam.gameObject);
-		Look(beam.beamLineSpawnObject, "beamLineSpawnObject");
-		beam.massDamagePerSec = 40;
-		beam.tickTime = 0.25f;
-		beam.liveTime = 3;
+		SpellInstanceBeam beam = Beam(Caster<SpellInstanceBeam>("RayInstance"));
 		Fx.Beam(beam);
 		SpellInstanceRepeatSpawner volley = Caster<SpellInstanceRepeatSpawner>("VolleyInstance");
 		ProjectileInteractiveControllerBasicDamageMana dart = Bolt<ProjectileInteractiveControllerBasicDamageMana>("VolleyProjectile", 1, 20);

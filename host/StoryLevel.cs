@@ -30,13 +30,28 @@ public static partial class Scenes
 		PlayerStatReportUnlock unlock = Add<PlayerStatReportUnlock>(gameRef);
 		unlock.postStatUnlockPrefab = Prefab("postStatUnlockPrefab");
 		Add<PostStatUnlockScript>(unlock.postStatUnlockPrefab).guiSkin = Skin("UnlockSkin");
-		unlock.storySpellUnlockIcon = Tex("FrostShardIcon");
-		unlock.storySpellUnlockName = "FrostShard";
+		StoryUnlock(unlock, glc.SpellBookHandlerPrefab, n);
 		Referee();
 		Player();
 		ProjectileContainer();
 		// The demo's handler fights one placed enemy: a level of waves gets the first level's.
 		(Host.demo && Enemies.Story[n - 1] is Waves ? Enemies.Story[0] : Enemies.Story[n - 1]).Stage(glc, handler);
+	}
+
+	// The level's first clear opens the book entry whose story lock is the level's number: its icon
+	// and name; a level that opens none has no icon, so no unlock is reported.
+	static void StoryUnlock(PlayerStatReportUnlock unlock, GameObject book, int n)
+	{
+		foreach (GameObject page in book.GetComponent<BookManager>().PageList)
+			foreach (GameObject entry in page.GetComponent<PageManager>().EntriesList)
+			{
+				EntryManager em = entry.GetComponent<EntryManager>();
+				if (!em.challengeLocked && em.unlockedLevel == n)
+				{
+					unlock.storySpellUnlockIcon = em.AbilityIcon;
+					unlock.storySpellUnlockName = em.AssociatedAbility.name;
+				}
+			}
 	}
 
 	// The story's handler; with --demo a GameHandlerDemo takes its place (one fight, then victory).

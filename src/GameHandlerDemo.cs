@@ -15,6 +15,7 @@ public class GameHandlerDemo : GameHandler {
     }
 
     public override void ResolveEnemyDeath(GameObject deadavatar) {
+        roundTime = GetComponent<PlayerStatReportBattle>().ReportTime();
         // State 5 is the victory stage in GameLogicController.
         GameObject.FindGameObjectWithTag("GameRef").GetComponent<GameLogicController>().GoToGamestate(5);
         GameObject.FindGameObjectWithTag("PlayerController").GetComponent<AbilityUIHandler>().CleanupAll();

@@ -52,6 +52,7 @@ public class ModeTests
 		game.Run("key Alpha1", Fireball, "wait 3.5", Fireball, "wait 3.5", Fireball, "wait 3.5", Fireball);
 		string victory = game.Run("wait 8", "show");
 		Assert.Contains("gui Box (389,38 245x94) Victory", victory);
+		Assert.Matches(@"Round Time:  00 : 1\d", victory);
 		Assert.DoesNotContain("Enough! Keep your book.", game.Printed);
 		Assert.DoesNotContain("Exception", game.Printed);
 	}

@@ -169,6 +169,17 @@ public class StoryTests
 		Assert.Contains("SNCompleted int 1", prefs);
 		Assert.Contains("scene 29 loaded", game.Run("click 768,96", "wait 1"));
 		Assert.Contains("StoryLevelIndex int 2", game.Run("prefs"));
+		// Level 2's first clear opens Boulder, the entry locked to the second level.
+		game.Run("load 2", "wait 2.5", "drag " + FirstIcon + " " + Slot0, Start, "wait 3");
+		string second = "";
+		for (int i = 0; i < 12 && !second.Contains("Victory"); i++)
+		{
+			game.Run("key Alpha1", "wait 0.1");
+			if (Game.Find("Fireball/Node0") != null) game.Run(Fireball);
+			second = game.Run("wait 3.5", "show");
+		}
+		Assert.Contains("gui Box (189,633 512x138) Boulder Acquired", second);
+		Assert.DoesNotContain("FrostShard", second);
 	}
 
 	// The cast each trace gives: -1 when it fizzled.

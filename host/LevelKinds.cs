@@ -139,8 +139,11 @@ public class Golem : Foe
 		Add<AudioSource>(g);
 		Sphere(g, 1f, true);
 		GameObject model = Obj("Model", g, Vector3.zero);
-		Anim(model, "idle", "move", "hit", "morph_event", "attack", "death");
+		Animation anim = Anim(model, "idle", "move", "hit", "attack", "death");
+		// Halfway through the morph the art repaints the golem in its next element.
+		anim.AddClip("morph_event", 1f, new AnimationEvent { time = 0.5f, functionName = "switchElement" });
 		GolemElementChanger gec = Add<GolemElementChanger>(model);
+		gec.morphEffects = new GameObject[4];
 		gec.body = Part(model, "Body");
 		gec.crystals = Part(model, "Crystals");
 		gec.glow = Part(model, "Glow");
@@ -184,8 +187,13 @@ public class Boss : Foe
 	{
 		GameObject e = base.Make(prefab);
 		Add<AudioSource>(e).clip = Clip("deathSound");
-		GameObject spirit = Obj("Spirit", e, Vector3.zero);
-		Anim(spirit, "idle", "defeat", "final");
+		// The boss's model is its spirit: the defeat that the death plays stops the back effects
+		// and plays the death effect halfway, then the spirit's final.
+		GameObject spirit = e.GetComponentInChildren<AnimationManager>().gameObject;
+		spirit.name = "Spirit";
+		Animation anim = spirit.animation;
+		anim.AddClip("defeat", 1f, new AnimationEvent { time = 0.5f, functionName = "DisableBackEffects" }, new AnimationEvent { time = 0.5f, functionName = "TriggerDeathEffects" });
+		anim.AddClip("final", 1f);
 		SpiritEffectsManager sem = Add<SpiritEffectsManager>(spirit);
 		sem.backEffects = Effect(spirit, "BackEffects", true);
 		sem.deathEffect = Effect(spirit, "DeathEffect", false);

@@ -143,6 +143,8 @@ public class LevelKindTests
 		game.Run("wait 3.2");
 		int next = changer.nextElement;
 		Assert.NotEqual(state, next);
+		// The morph's event repaints it in the new element.
+		Assert.Contains("Golem(Clone)/Model/Body bodyMats" + next, game.Run("wait 0.6", "show"));
 		golem.CalledTrigger(bolt, hurts[next][0]);
 		Assert.Equal(6 - hurt - (next == 3 ? 2 : 1), health.health);
 		while (health.health > 0) golem.CalledTrigger(bolt, hurts[next][0]);
@@ -161,9 +163,12 @@ public class LevelKindTests
 		boss.health = 0;
 		game.Run("wait 0.5");
 		Assert.True(boss.GetComponent<AudioSource>().isPlaying);
-		Assert.Equal("defeat", Game.Find("Jack/Model").GetComponent<Animation>().playing);
-		Assert.DoesNotContain("PostDeathBookEffect", game.Run("wait 3.8", "show"));
-		Assert.Equal("idle", spirit.playing);
+		Assert.Equal("defeat", spirit.playing);
+		// Halfway through the defeat its events stop the back effects and play the death effect.
+		string dead = game.Run("wait 0.6", "show");
+		Assert.DoesNotContain("particles Jack/Spirit/BackEffects playing", dead);
+		Assert.Contains("particles Jack/Spirit/DeathEffect playing", dead);
+		Assert.DoesNotContain("PostDeathBookEffect", game.Run("wait 3.2", "show"));
 		string book = game.Run("wait 0.3", "show");
 		Assert.Contains("particles Jack/Spirit/PostDeathBookEffect playing", book);
 		Assert.Equal("final", spirit.playing);

@@ -107,6 +107,15 @@ namespace UnityEngine
 		public float speed = 1f;
 		public float length;
 		internal float startedAt = float.NegativeInfinity;
+		internal AnimationEvent[] events;
+		internal float sampled = float.PositiveInfinity;
+	}
+
+	// A message the art sends to the clip's object when the clip, playing, passes time.
+	public sealed class AnimationEvent
+	{
+		public float time;
+		public string functionName;
 	}
 
 	public sealed class Animation : Behaviour
@@ -114,10 +123,26 @@ namespace UnityEngine
 		public List<AnimationState> states = new List<AnimationState>();
 		public string playing;
 
-		// Hook for the host: a clip of this name and length.
-		public void AddClip(string name, float length)
+		// Hook for the host: a clip of this name and length, with the art's events; it replaces a
+		// clip of the same name.
+		public void AddClip(string name, float length, params AnimationEvent[] events)
 		{
-			states.Add(new AnimationState { name = name, length = length });
+			states.RemoveAll(s => s.name == name);
+			states.Add(new AnimationState { name = name, length = length, events = events });
+		}
+
+		// Each frame: sends the events that a started clip passed since the last frame to the
+		// scripts on this object.
+		internal void Sample()
+		{
+			foreach (AnimationState s in states)
+			{
+				float at = Time.time - s.startedAt;
+				foreach (AnimationEvent e in s.events)
+					if (s.sampled < e.time && e.time <= at && e.time <= s.length)
+						foreach (MonoBehaviour b in GetComponents<MonoBehaviour>()) Engine.Send(b, e.functionName);
+				s.sampled = at;
+			}
 		}
 
 		public AnimationState this[string name]
@@ -134,6 +159,7 @@ namespace UnityEngine
 			AnimationState s = this[name];
 			if (s == null) return false;
 			s.startedAt = Time.time;
+			s.sampled = -1f;
 			// A clip on a higher layer stays the one seen until it has run its length.
 			AnimationState top = playing == null ? null : this[playing];
 			if (top == null || top.layer <= s.layer || Time.time - top.startedAt >= top.length) playing = name;

@@ -92,6 +92,8 @@ namespace UnityEngine
 			Time.deltaTime = scaled;
 			foreach (MonoBehaviour b in Running()) Send(b, "Update");
 			RunRoutines();
+			foreach (GameObject go in GameObject.Active())
+				if (go.animation != null && go.animation.enabled) go.animation.Sample();
 			foreach (MonoBehaviour b in Running()) Send(b, "LateUpdate");
 			GUI.Begin();
 			foreach (MonoBehaviour b in Running()) Send(b, "OnGUI");

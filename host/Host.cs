@@ -91,6 +91,16 @@ public class Host
 		string[] words = command.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return "";
 		StringBuilder sb = new StringBuilder();
+		try { Command(words, sb); }
+		catch (Exception e) when (e is ArgumentException || e is FormatException || e is OverflowException || e is IndexOutOfRangeException)
+		{
+			sb.AppendLine(words[0] + ": " + (e is IndexOutOfRangeException ? "missing argument" : e.Message));
+		}
+		return Output() + sb.ToString();
+	}
+
+	void Command(string[] words, StringBuilder sb)
+	{
 		switch (words[0])
 		{
 			case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
@@ -113,7 +123,6 @@ public class Host
 			case "quit": Engine.quit = true; break;
 			default: sb.AppendLine("unknown command " + words[0]); break;
 		}
-		return Output() + sb.ToString();
 	}
 
 	void Frame()

@@ -186,12 +186,6 @@ static class MainMenu
 		prefs.demoTextureGameObject = Obj("DemoTexture", null, new Vector3(0, 5, 0));
 		Look(prefs.demoTextureGameObject, "demoTexture").enabled = false;
 		prefs.isDemoMode = Host.demo;
-
-		// A GUIText under an anchor that GUICameraReverse moves against the flying camera, a tenth
-		// as far (from (5, 5), the screen's centre once divided by its scale factors).
-		GameObject anchor = Obj("GUIAnchor", null, new Vector3(5, 5, 0));
-		Add<GUICameraReverse>(anchor);
-		Add<GUIText>(Obj("Text", anchor, Vector3.zero));
 	}
 
 	// A 3D button at (x, y) on the z 0 plane: the script, its look (buttonMaterials: 0 locked,

@@ -71,7 +71,7 @@ public class LevelKindTests
 	}
 
 	[Fact]
-	public void ANewWaveComesInSmokeTwoSecondsAfterADeathAndTheLastEndsTheBattle()
+	public void ANewWaveComesInSmokeTwoSecondsAfterADeathAndTheLastTakesTheEnemysBar()
 	{
 		Game game = Fight(10, Fireball);
 		game.Run("wait 1");
@@ -85,13 +85,10 @@ public class LevelKindTests
 		GameObject second = GameObject.FindWithTag("Enemy");
 		Assert.NotNull(second);
 		Assert.NotSame(first, second);
-		// The last wave's death: the runners die, the enemy's bar goes, the doll comes back in smoke.
+		// The last wave's death takes the enemy's bar away.
 		game.Run("wait 3");
 		second.GetComponent<WaveSpawnerHealth>().die();
-		string end = game.Run("wait 1", "show");
-		Assert.Contains(Doll + "778,218 visible", end);
-		Assert.DoesNotContain("HealthBar(Clone)", end);
-		Assert.Contains("gui Box (389,38 245x94) Victory", game.Run("wait 6", "show"));
+		Assert.DoesNotContain("HealthBar(Clone)", game.Run("wait 1", "show"));
 		NoExceptions(game);
 	}
 

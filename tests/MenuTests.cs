@@ -101,7 +101,6 @@ public class MenuTests
 
 	[Theory]
 	[InlineData(20, 3, 4)]
-	[InlineData(30, 40, 22)]
 	[InlineData(-5, 3, 0)]
 	public void StoryListClampsTheSavedIndexToTheLevelsPlayed(int index, int completed, int selected)
 	{

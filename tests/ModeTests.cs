@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 // The other ways the scripts run (issue 12): --demo, the touch platforms, --cheat, the legacy OnGUI
-// menu (31), the chapter test (32), the touch follower (33), the frame rate and the menu's
-// parallax text.
+// menu (31), the chapter test (32), the touch follower (33), the frame rate and the reverse
+// anchor's text (34).
 public class ModeTests
 {
 	const string Profile = "FirstEverRun int 1\nPatternScaleValue float 0.5\nNodeScaleValues float 1\n" +
@@ -135,13 +135,13 @@ public class ModeTests
 	}
 
 	[Fact]
-	public void MenuTextUnderTheReverseAnchorMovesAgainstTheFlyingCamera()
+	public void ReverseAnchorMovesItsTextAgainstTheCamera()
 	{
-		Game game = new Game(Profile);
+		Game game = new Game();
 		Regex at = new Regex("guitext Text \"[^\"]*\" at (\\S+)");
-		Assert.Equal("512,384", at.Match(game.Run("load 29", "show")).Groups[1].Value);
-		Assert.Equal("-2560,384", at.Match(game.Run("click Story", "wait 3.5", "show")).Groups[1].Value);
-		Assert.Equal("-2560,1920", at.Match(game.Run("click LevelGrid", "wait 3.5", "show")).Groups[1].Value);
+		Assert.Equal("512,384", at.Match(game.Run("load 34", "show")).Groups[1].Value);
+		Game.Find("Main Camera").transform.position = new Vector3(10, 5, -10);
+		Assert.Equal("-512,0", at.Match(game.Run("wait 0.1", "show")).Groups[1].Value);
 		Assert.DoesNotContain("Exception", game.Printed);
 	}
 }

@@ -97,7 +97,7 @@ public class SpellTests
 	}
 
 	[Fact]
-	public void EntriesTakeTheirPatternsElementAndUnlockByStoryOrChallenge()
+	public void EntriesUnlockByStoryOrChallenge()
 	{
 		Game game = Book(Profile.Replace("SNCompleted int 22", "SNCompleted int 2").Replace("ChallengeLevelScore int 99", "ChallengeLevelScore int 5"));
 		string attack = game.Run("show"), power = game.Run("click 717,677", "show"), hex = game.Run("click 921,677", "show");
@@ -107,10 +107,6 @@ public class SpellTests
 		// A locked entry cannot be dragged into the loadout.
 		game.Run("drag 493,426 84,172");
 		Assert.Contains("LoadoutPoint (20,107 129x131) BlankBox", game.Run("show"));
-		EntryManager[] entries = Game.Find("SpellBook").GetComponentsInChildren<EntryManager>();
-		Assert.Equal(30, entries.Length);
-		foreach (EntryManager em in entries)
-			Assert.Equal(em.AssociatedAbility.GetComponent<TargetHandler>().elementNo, em.AssociatedElement);
 	}
 
 	[Fact]

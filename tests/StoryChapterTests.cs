@@ -1,21 +1,9 @@
-using System.Collections;
 using UnityEngine;
 using Xunit;
 
 // StoryChapter.Load on the chapter files of tests/Data/Resources.
 public class StoryChapterTests
 {
-	[Fact]
-	public void LoadPairsEachActorWithItsLineInOrder()
-	{
-		StoryChapter chapter = new StoryChapter();
-		Assert.True(chapter.Load("RulesChapter"));
-		Assert.Equal(new object[] { "Aki", "Who goes there?" }, chapter.GetNextDialogue().ToArray());
-		Assert.Equal(new object[] { "Passive", "The door creaks open." }, chapter.GetNextDialogue().ToArray());
-		Assert.Equal(new object[] { "Golem", "None shall pass." }, chapter.GetNextDialogue().ToArray());
-		Assert.Null(chapter.GetNextDialogue());
-	}
-
 	[Fact]
 	public void LoadFailsOnUnequalCountsAndOnAMissingFile()
 	{

@@ -93,7 +93,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Running()) Send(b, "Update");
 			RunRoutines();
 			foreach (GameObject go in GameObject.Active())
-				if (go.animation != null && go.animation.enabled) go.animation.Sample();
+			{
+				Animation a = go.animation;
+				if (a != null && a.enabled) a.Sample();
+			}
 			foreach (MonoBehaviour b in Running()) Send(b, "LateUpdate");
 			GUI.Begin();
 			foreach (MonoBehaviour b in Running()) Send(b, "OnGUI");

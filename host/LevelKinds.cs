@@ -109,7 +109,7 @@ public class Runners : Foe
 // The golem (tag Runner): it stands a while, then walks at the player in steps; touching the player
 // kills it. Its element (0 fire, 1 water, 2 earth, 3 frost: its body, crystals and glow materials)
 // takes a projectile of the same element as a heal, is hurt by two others (fire: water and earth;
-// water: earth and frost; earth: water and frost; frost: fire, twice), and after each hurt it stops,
+// water: earth and frost; earth: water and frost; frost: fire), and after each hurt it stops,
 // then picks another element. Its health counts hits.
 public class Golem : Foe
 {

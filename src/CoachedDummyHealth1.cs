@@ -15,10 +15,11 @@ public class CoachedDummyHealth1: WizardHealthController
 
 	public override void ZeroValues(bool firsttimerun)
 	{
-		// Seeds samples 10 s apart (10, 20, 30) so no window looks short before real hits arrive.
+		// Seeds samples 10 s apart before the start (-10, -20, -30) so no window looks short
+		// before three real hits arrive.
 		for(int i = 0; i < this.timeSamples.Length; i++)
 		{
-			this.timeSamples[i] = (10*i)+10;
+			this.timeSamples[i] = -(10*i)-10;
 		}
 	}
 	

@@ -286,9 +286,8 @@ public class GameHandler : MonoBehaviour {
 
 		playerwhc.isDisabled = false;
 		pc.isDisabled = false;
-        // This requires enemywhc, which AdditionalStart sets only when an object tagged "Enemy"
-        // exists.
-        enemywhc.isDisabled = false;
+        // AdditionalStart sets enemywhc only when an object tagged "Enemy" exists.
+        if (enemywhc != null) enemywhc.isDisabled = false;
 
 		gameActive = true;
 

@@ -173,7 +173,9 @@ public class GameHandlerChallenge : GameHandler {
         }
 
         yield return new WaitForSeconds(SpawnGodModeTimeOffset);
-        enemywhc.GodMode = false;
+        if (gameActive) {
+            enemywhc.GodMode = false;
+        }
     }
 
     private void SpawnEnemy(int EnemyNo) {

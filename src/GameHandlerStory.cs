@@ -152,7 +152,7 @@ public class GameHandlerStory : GameHandler {
         // indexer means all waves use point 0.
         if (spawnLocationIndexer.Length > 1) {
             spawnLocation = SpawnLocation[spawnLocationIndexer[EnemyNo]];
-            spawnRotation = SpawnRotation[spawnRotationIndexer[EnemyNo]];
+            spawnRotation = SpawnRotation[spawnRotationIndexer.Length > 1 ? spawnRotationIndexer[EnemyNo] : 0];
         } else {
             spawnLocation = SpawnLocation[0];
             spawnRotation = SpawnRotation[0];

@@ -96,7 +96,9 @@ public class GameHandlerTraining : GameHandler {
         yield return new WaitForSeconds(delay);
 
         // Pauses the training stats and returns to the main menu.
-        this.pseit.isPaused = true;
+        if (pseit != null) {
+            pseit.isPaused = true;
+        }
         Camera.mainCamera.GetComponent<CameraFade>().TurnOff();
         Application.LoadLevel(menuSceneIndex);
     }

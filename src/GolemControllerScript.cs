@@ -182,6 +182,7 @@ public class GolemControllerScript : MonoBehaviour
 					if (this.healthPoints <= 0){
 						this.DeathBehaviour();
 					}
+					break;
 				}
 				
 			}

@@ -115,8 +115,8 @@ public class ProjectileInteractiveController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Undoes any reflection flip and buff, and restores scale, mass, speed and modifiers for
-	/// reuse. It always uses 8, not the aspect-ratio value from CalledStart.
+	/// Undoes any reflection flip and buff, and restores scale, mass, speed (with CalledStart's
+	/// aspect-ratio value) and modifiers for reuse.
 	/// </summary>
 	public virtual void ResetCharacteristics()
 	{
@@ -132,7 +132,7 @@ public class ProjectileInteractiveController : MonoBehaviour
 		}
 		transform.localScale = startingScale;
 		ProjectileMass = startingMass;
-		Speed = 8.0f / (12.0f-SpeedLevel*0.8f) * Mathf.Sign(startingDirection);
+		Speed = (PlayerPrefs.GetInt(smallAspectRatioKey) > 0 ? 7.0f : 8.0f) / (12.0f-SpeedLevel*0.8f) * Mathf.Sign(startingDirection);
 		rigidbody.velocity = transform.forward*Mathf.Abs(Speed);
 		DamageValueModifier = 1.0f;
 		SecondaryValueModifier = 1.0f;

@@ -180,8 +180,7 @@ public class RunnerControllerScript : MonoBehaviour {
 		GameObject nso = new GameObject("SoundObj");
 		nso.AddComponent<AudioSource>();
 		
-		// Random.value can return 1, which would give an index equal to the array length.
-		AudioClip spellsound = spellCollisionSound[Mathf.FloorToInt(UnityEngine.Random.value * spellCollisionSound.Length)];
+		AudioClip spellsound = spellCollisionSound[UnityEngine.Random.Range(0, spellCollisionSound.Length)];
 
 		nso.audio.PlayOneShot(spellsound);
 		

@@ -62,7 +62,7 @@ public class RunningWaveSpawnerScript : MonoBehaviour {
 		// used only for its length.
 		if (randomSpawner)
 		{
-			spawnno = Mathf.FloorToInt(UnityEngine.Random.value * waveEnemies.Length);
+			spawnno = UnityEngine.Random.Range(0, waveEnemies.Length);
 		}
 	}
 	
@@ -105,7 +105,7 @@ public class RunningWaveSpawnerScript : MonoBehaviour {
 			actionTime += waveTimeDelay;
 			if (randomSpawner)
 			{
-				spawnno = Mathf.FloorToInt(UnityEngine.Random.value * waveEnemies.Length);
+				spawnno = UnityEngine.Random.Range(0, waveEnemies.Length);
 			}
 		}
 	}

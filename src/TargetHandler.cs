@@ -145,8 +145,9 @@ public class TargetHandler : MonoBehaviour
 					{
 						// Scales hits between the threshold (0) and all but one node (1). Example:
 						// 10 nodes, threshold 7, 8 hits gives (8-7)/(10-1-7) = 0.5; all 10 hits
-						// gives 1.5 and the bonus value.
-						float correctness = ((float)this.nodecount - (float)this.completionThreshold)/((float)this.nodenumber - 1 - (float)this.completionThreshold);
+						// gives 1.5 and the bonus value. Hits at the threshold give 0, also when
+						// the threshold is all but one node.
+						float correctness = this.nodecount > this.completionThreshold ? ((float)this.nodecount - (float)this.completionThreshold)/((float)this.nodenumber - 1 - (float)this.completionThreshold) : 0f;
 
 						// if the result is super correct, the result will be the max abilityValue
 						if(correctness > 1)

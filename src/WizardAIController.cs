@@ -285,6 +285,13 @@ public class WizardAIController : MonoBehaviour
 					FSMState = 3;
 					
 					spellInstanceIndex = SingleOffensive();
+					if(spellInstanceIndex == 500)
+					{
+						// The idle result: the next step taunts.
+						Decision = 500;
+						FSMState = 0;
+						break;
+					}
 					AnnounceDecision(castIcons[EnemySingleCastIconIndex[spellInstanceIndex]]);
 					
 					float announcetime = ProjectileSingleCastDelay[spellInstanceIndex];
@@ -518,7 +525,7 @@ public class WizardAIController : MonoBehaviour
 		}
 		
 		// Reached only when percentages up to exclusiveMaximum add to less than the roll; the
-		// caller then indexes arrays with 500.
+		// caller then taunts.
 		return 500;
 	}
 	//----------------------Casting-------------------------------//

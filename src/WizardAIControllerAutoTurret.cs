@@ -93,6 +93,7 @@ public class WizardAIControllerAutoTurret : MonoBehaviour {
 	private int FSMState;
 	private float FSMActionTime;
 	private float FSMTalkTime;
+	private string FSMTalkText;
 	
 	private bool TransitionIn;
 	private bool AbilityExecute;
@@ -336,6 +337,7 @@ public class WizardAIControllerAutoTurret : MonoBehaviour {
 	
 	void AnnounceDecision(string text, float talktime){
 		
+		FSMTalkText = text;
 		FSMTalkTime = Time.time + talktime;
 	}
 	
@@ -343,7 +345,7 @@ public class WizardAIControllerAutoTurret : MonoBehaviour {
 		
 		if (Time.time < FSMTalkTime)
 		{
-			GUI.Box(new Rect( 400,200,200,30 ), ""+EnemySingleProjectiles[SingleProjectileNumber].name);
+			GUI.Box(new Rect( 400,200,200,30 ), FSMTalkText);
 		}
 		
 		GUI.Box( new Rect( 10, Screen.height*0.8333f-90, 60, 60),"Gun NO.");

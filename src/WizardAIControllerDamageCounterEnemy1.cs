@@ -50,13 +50,15 @@ public class WizardAIControllerDamageCounterEnemy1 : WizardAIController {
 
 	public override void ReactionDecision()
 	{
-		am.AttackCast(spellInstanceObjects[reactionProjectileIndex[reactionElement]]);
+		if (reactionElement >= 0)
+		{
+			am.AttackCast(spellInstanceObjects[reactionProjectileIndex[reactionElement]]);
+		}
 	}
 
 	/// <summary>
 	/// The counter element is 1-based, and after subtracting 1 a negative value means there is
-	/// none. In that case the default icon is kept, but reactionElement still holds the negative
-	/// value.
+	/// none. In that case the default icon is kept and the reaction casts nothing.
 	/// </summary>
 	public override void AnnounceDecision(Texture2D icontexture)
 	{

@@ -157,10 +157,11 @@ public class WizardAIDecisionMaker : MonoBehaviour
 			currentWeight += TotalDecision[choice];
 		}
 		
-		// Rerolls repeats after an interrupt; a single weight covering everything can recurse
-		// without end.
+		// Rerolls repeats after an interrupt, leaving the repeated decision out, so a single weight
+		// covering everything cannot recurse without end.
 		if(interrupted && choice == prevDecision && choice < 6)
 		{
+			TotalDecision[choice] = 0.0f;
 			choice = RollDecision(true);
 		}
 		

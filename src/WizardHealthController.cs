@@ -456,8 +456,7 @@ public class WizardHealthController : MonoBehaviour
 				STS.audio.rolloffMode = AudioRolloffMode.Linear;
 				STS.audio.loop = false;
 			
-				// Random.value can return 1, which would give an index equal to Count.
-				int choice = Mathf.FloorToInt(Random.value * damageSounds.Count);
+				int choice = Random.Range(0, damageSounds.Count);
 				STS.audio.PlayOneShot(damageSounds[choice]);
 			
 				Destroy(STS.gameObject, damageSounds[choice].length);

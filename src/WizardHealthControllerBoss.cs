@@ -50,7 +50,9 @@ public class WizardHealthControllerBoss : WizardHealthController {
 		audio.Play();		
 		yield return new WaitForSeconds(animSoundDelay);
 
-		am.Defeat();
+		if (am != null){
+			am.Defeat();
+		}
 		
 		yield return new WaitForSeconds(animSwitchDeathDelay);
 		

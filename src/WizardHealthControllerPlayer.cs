@@ -135,11 +135,17 @@ public class WizardHealthControllerPlayer : WizardHealthController {
 	}
 
 	/// <summary>
-	/// Also destroys the two effect objects this subclass spawned outside its hierarchy.
+	/// Also destroys the stun overlay and the two effect objects this subclass spawned outside its
+	/// hierarchy.
 	/// </summary>
 	protected override void OnDestroy()
 	{
 		base.OnDestroy();
+
+		if (stunnedOverlayContainer != null)
+		{
+			Destroy(stunnedOverlayContainer);
+		}
 
 		if (awesomeEffectObject != null)
 		{

@@ -131,8 +131,12 @@ public class EnemyTests
 		dm.PlayerHealthWeighting = 2;
 		player.health = 20;
 		Assert.Equal(1, dm.ConditionChecks());
-		// After an interrupt the last decision is rolled again until another comes up.
+		// After an interrupt the last decision is rolled again until another comes up, even when
+		// its weight alone covers every roll.
 		dm.PlayerHealthWeighting = 0.5f;
+		Assert.Equal(6, dm.ConditionChecks(true));
+		dm.PlayerHealthWeighting = 2;
+		Assert.Equal(1, dm.ConditionChecks());
 		Assert.Equal(6, dm.ConditionChecks(true));
 		player.health = 60;
 		dm.PlayerHealthWeighting = 2;
@@ -174,7 +178,7 @@ public class EnemyTests
 	[Fact]
 	public void SingleCastsArePickedByWeightAndEachPickCarriesItsAdjustmentIntoTheNextRoll()
 	{
-		Game game = Level(1);
+		Game game = Fight(typeof(WizardAIControllerHighCombosEnemy1));
 		WizardAIController ai = Brain();
 		ai.ProjectileComboExclusiveNumber = 2;
 		Func<float[], float[], int[]> picks = (chances, adjustments) =>
@@ -188,6 +192,21 @@ public class EnemyTests
 		int[] weighted = picks(new[] { 0.25f, 0.75f, 0f }, new float[3]);
 		Assert.InRange(weighted[0], 200, 300);
 		Assert.Equal(0, weighted[2]);
+		// Chances that add to less than the roll give the idle result (500): the enemy taunts.
+		ai.ProjectileComboChancePercentage = -1;
+		ai.ProjectileComboChanceGrowth = 0;
+		ai.ProjectileSingleCastPercentages = new float[3];
+		ai.ZeroFSM(6);
+		Until(game, () => ai.Decision == 500 && ai.FSMState == 4, 6);
+		NoExceptions(game);
+		// A single cast waits its own spell's post delay.
+		ai.ProjectileSingleCastPercentages = new[] { 0f, 1f, 0f };
+		ai.ProjectileSingleCastDelay = new[] { 0.5f, 0.5f, 0.5f };
+		ai.ProjectileSinglePostDelay = new[] { 0.5f, 3f, 0.5f };
+		ai.ZeroFSM(6);
+		Until(game, () => ai.Decision == 6 && ai.FSMState == 4, 10);
+		game.Run("wait 2.5");
+		Assert.Equal(4, ai.FSMState);
 		// Carried past 1 the roll gives the last single spell, below 0 the first, whatever their weights.
 		int[] up = picks(new[] { 1f, 0f, 0f }, new[] { 0.5f, 0f, 0f });
 		Assert.InRange(up[2], 400, 600);
@@ -280,6 +299,10 @@ public class EnemyTests
 		// The enemy's own bolts pass its trigger the other way, unweighed.
 		Until(game, () => Flying().Any(p => p.name.StartsWith("Grudge") && p.transform.position.x < 0), 8);
 		Assert.Equal(0, counter.GetCounterElement());
+		// No element passed yet: the reaction casts nothing.
+		ai.ZeroFSM(0);
+		game.Run("wait 7");
+		NoExceptions(game);
 		Health("Enemy").isDisabled = true;
 		game.Run("wait 3", "key Alpha1", Fireball);
 		Until(game, () => counter.GetCounterElement() == 1, 3);

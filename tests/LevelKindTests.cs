@@ -73,7 +73,14 @@ public class LevelKindTests
 	[Fact]
 	public void ANewWaveComesInSmokeTwoSecondsAfterADeathAndTheLastTakesTheEnemysBar()
 	{
-		Game game = Fight(10, Fireball);
+		// A location for each wave, the rotation's one-entry indexer left as it is.
+		Game game = new Game(Profile);
+		Engine.sceneBuilder = n =>
+		{
+			Scenes.Make(n);
+			Game.Find("GameRef").GetComponent<GameLogicController>().GameHandlerPrefab.GetComponent<GameHandlerStory>().spawnLocationIndexer = new[] { 0, 0 };
+		};
+		game.Run("load 10", "wait 2.5", "drag " + Fireball + " " + Slots[0], "click 900,128", "wait 3");
 		game.Run("wait 1");
 		GameObject first = GameObject.FindWithTag("Enemy");
 		first.GetComponent<WaveSpawnerHealth>().die();
@@ -99,11 +106,12 @@ public class LevelKindTests
 		string shown = game.Run("wait 2", "show");
 		Assert.Contains("object Golem(Clone) - at 778,218 visible", shown);
 		// Its element shows on its body; each takes its hurt from another: fire water water frost.
+		// A hit hurts once, even where both of the element's hurts are the same (frost's fire).
 		int element = int.Parse(Regex.Match(shown, @"Golem\(Clone\)/Model/Body bodyMats(\d)").Groups[1].Value);
 		game.Run("key " + new[] { "Alpha2", "Alpha1", "Alpha2", "Alpha3" }[element], Cast(new[] { "Ripple", "Static", "Ripple", "Fireball" }[element]));
 		WizardHealthController golem = Health("Golem");
 		for (int i = 0; i < 120 && golem.health == 5; i++) game.Run("wait 0.1");
-		Assert.Equal(element == 3 ? 3 : 4, golem.health);
+		Assert.Equal(4, golem.health);
 		string defeat = "";
 		for (int i = 0; i < 80 && !defeat.Contains("Defeated"); i++) defeat = game.Run("wait 0.5", "show");
 		Assert.Contains("object Golem(Clone) - at 379,218 visible", defeat);
@@ -131,10 +139,9 @@ public class LevelKindTests
 		golem.CalledTrigger(bolt, neutral);
 		Assert.Equal(5, health.health);
 		golem.CalledTrigger(bolt, hurts[state][1]);
-		float hurt = state == 3 ? 2 : 1;
-		Assert.Equal(5 - hurt, health.health);
+		Assert.Equal(4, health.health);
 		golem.CalledTrigger(bolt, state + 1);
-		Assert.Equal(6 - hurt, health.health);
+		Assert.Equal(5, health.health);
 		// Hit, it stops; 3 s on it has picked another element, whose hurts count from then.
 		Assert.Equal(Vector3.zero, golem.rigidbody.velocity);
 		game.Run("wait 3.2");
@@ -143,7 +150,7 @@ public class LevelKindTests
 		// The morph's event repaints it in the new element.
 		Assert.Contains("Golem(Clone)/Model/Body bodyMats" + next, game.Run("wait 0.6", "show"));
 		golem.CalledTrigger(bolt, hurts[next][0]);
-		Assert.Equal(6 - hurt - (next == 3 ? 2 : 1), health.health);
+		Assert.Equal(4, health.health);
 		while (health.health > 0) golem.CalledTrigger(bolt, hurts[next][0]);
 		Assert.True(golem.isPaused);
 		Assert.Contains("gui Box (389,38 245x94) Victory", game.Run("wait 7", "show"));

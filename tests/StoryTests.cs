@@ -216,6 +216,11 @@ public class StoryTests
 		player.RemoveStunToken();
 		Assert.Equal(30f, Trace(th, true, false, false, false, true));
 		Assert.Equal(-1f, Trace(th, true, false, false, false, true));
+		// Adjustment 2: the threshold is all but one node, which casts the least.
+		th.SpellAccuracyAdjustment = 2;
+		th.Awake();
+		tokens.RenewTokens();
+		Assert.Equal(10f, Trace(th, true, false, false, true));
 	}
 
 	[Fact]
@@ -237,6 +242,9 @@ public class StoryTests
 		game.Run("wait 4.4");
 		Assert.False(tokens.TokenCheck(2));
 		game.Run("wait 0.2");
+		Assert.True(tokens.TokenCheck(2));
+		// Both tokens spent together come back together.
+		tokens.SubtractToken(2);
 		Assert.True(tokens.TokenCheck(2));
 	}
 

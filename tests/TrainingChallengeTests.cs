@@ -21,12 +21,13 @@ public class TrainingChallengeTests
 		return "drag " + string.Join(" ", Enumerable.Range(0, nodes).Select(i => spell + "/Node" + i));
 	}
 
-	// Scene n from its spell book: the spells (Fireball and FrostShard if none) in the slots from
-	// the top, the battle started and its countdown over.
-	Game Battle(int n, string prefs = "SNCompleted int 1\n", params string[] spells)
+	// Scene n (changed by tweak once built) from its spell book: the spells (Fireball and
+	// FrostShard if none) in the slots from the top, the battle started and its countdown over.
+	Game Battle(int n, string prefs = "SNCompleted int 1\n", System.Action tweak = null, params string[] spells)
 	{
 		loadout = spells.Length > 0 ? spells : new[] { "Fireball", "FrostShard" };
 		Game game = new Game(Profile + prefs);
+		if (tweak != null) Engine.sceneBuilder = s => { Scenes.Make(s); if (s == n) tweak(); };
 		game.Run("load " + n, "wait 0.2");
 		for (int i = 0; i < loadout.Length; i++) game.Run("drag " + BookIcon[loadout[i]] + " " + Slots[i]);
 		game.Run("click 900,128", "wait 3");
@@ -64,6 +65,23 @@ public class TrainingChallengeTests
 		Assert.Contains("TrainingLevelIndex int 26", game.Run("prefs"));
 		Assert.Contains("TrainingPreview levelPreview(levelImage26)", game.Run("click Training", "wait 3.5", "show"));
 		Assert.DoesNotContain("Exception", game.Printed);
+	}
+
+	[Fact]
+	public void HandlersGoOnWithoutAnEnemyOrADummyWithoutItsStatsTab()
+	{
+		// A plain handler in a scene with no object tagged Enemy: the countdown still frees the player.
+		Game game = Battle(24, tweak: () =>
+		{
+			GameObject.FindWithTag("Enemy").tag = "Untagged";
+			GameObject.FindWithTag("GameRef").GetComponent<GameLogicController>().GameHandlerPrefab = global::Battle.Handler<GameHandler>(true).gameObject;
+		});
+		Assert.True(GameObject.FindWithTag("GameHandler").GetComponent<GameHandler>().GetActive());
+		Assert.False(Game.Find("Player").GetComponent<WizardHealthController>().isDisabled);
+		Assert.DoesNotContain("Exception", game.Printed);
+		// Main menu from the pause menu leaves a dummy that has no stats tab too.
+		game = Battle(25, tweak: () => Object.Destroy(GameObject.FindWithTag("Enemy").GetComponent<PlayerStatEnemyInterpreterTraining>()));
+		Assert.Contains("scene 29 loaded", game.Run("key Escape", "click 512,203", "wait 1.5"));
 	}
 
 	[Fact]

@@ -22,6 +22,7 @@ public class Host
 		string prefs = "playerprefs.txt";
 		demo = cheat = false;
 		AndroidJavaObject.densityDpi = 160;
+		Screen.dpi = 160;
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Screen.width = 1024;
 		Screen.height = 768;
@@ -37,7 +38,7 @@ public class Host
 					Screen.width = int.Parse(wh[0]);
 					Screen.height = int.Parse(wh[1]);
 					break;
-				case "--dpi": AndroidJavaObject.densityDpi = int.Parse(args[++i]); break;
+				case "--dpi": Screen.dpi = AndroidJavaObject.densityDpi = int.Parse(args[++i]); break;
 				case "--seed": UnityEngine.Random.InitState(int.Parse(args[++i])); break;
 				case "--demo": demo = true; break;
 				case "--cheat": cheat = true; break;

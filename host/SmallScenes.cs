@@ -38,6 +38,6 @@ public static partial class Scenes
 		MainCamera(new Vector3(0, 0, -10));
 		GameObject anchor = Obj("GUIAnchor", null, new Vector3(5, 5, 0));
 		Add<GUICameraReverse>(anchor);
-		Add<GUIText>(Obj("Text", anchor, Vector3.zero));
+		Add<GUIText>(Obj("Text", anchor, Vector3.zero)).text = "text";
 	}
 }

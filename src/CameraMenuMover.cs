@@ -40,7 +40,8 @@ public class CameraMenuMover : MonoBehaviour
 				// Lerp factor is distance/40, clamped to 1: far away (40+) moves at minSpeed, near
 				// the target at maxSpeed.
 				speed = Mathf.Lerp(maxSpeed,minSpeed,Vector3.Distance(targetPos, transform.position)/40);
-                transform.position += moveDir * speed * Time.deltaTime;
+                // A step never goes past the target, so the camera does not overshoot it.
+                transform.position += moveDir * Mathf.Min(speed * Time.deltaTime, Vector3.Distance(targetPos, transform.position));
             }
             else
             {

@@ -31,7 +31,8 @@ public class CameraMenuMoverInstructions : MonoBehaviour
 				// units or more it moves at minSpeed and near the target at maxSpeed. At 20 units
 				// it runs midway between the two.
 				speed = Mathf.Lerp(maxSpeed,minSpeed,Vector3.Distance(targetPos, transform.position)/40);
-				transform.position = transform.position + dir * speed * Time.deltaTime;
+				// A step never goes past the target, so the camera does not overshoot it.
+				transform.position = transform.position + dir * Mathf.Min(speed * Time.deltaTime, Vector3.Distance(targetPos, transform.position));
 			}else{
 				// Snap exactly onto the waypoint so the residue below distThreshold is removed,
 				// then shake once and stop moving.

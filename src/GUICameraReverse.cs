@@ -18,7 +18,10 @@ public class GUICameraReverse : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GT = GetComponentInChildren<GUIText>();
-		GT.text = testText;
+		// The test text only fills a child that has no text of its own.
+		if(string.IsNullOrEmpty(GT.text)){
+			GT.text = testText;
+		}
 		
 		// Converts the placed position into reduced units once; startPos is the rest point for all
 		// later offsets.

@@ -51,6 +51,8 @@ public class LevelSelectController : MonoBehaviour
 		// Example: 7 completed levels give scrollMax 4, so the last visible box is the level after
 		// the last one completed.
 		scrollMax = completedLevels - displayMax + 2;
+		// The forward arrow's bound until the first shift; 0 (locked) when too few levels to scroll.
+		offsetUpperBounds = Mathf.Max (Mathf.Min (arrayMax, scrollMax), 0);
 		
 		scrollBackScript = scrollBackButton.GetComponent<MenuButton> ();
 		scrollForwardScript = scrollForwardButton.GetComponent<MenuButton> ();

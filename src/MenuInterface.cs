@@ -116,6 +116,9 @@ public class MenuInterface : MonoBehaviour
 
 	public void TurnOnGestures ()
 	{
+		// A release while gestures were off went unseen: end that hold now.
+		if (!Input.GetMouseButton (0))
+			ClearIntention ();
 		isActive = true;
 		SetAllowPolling (true);
 	}

@@ -12,7 +12,7 @@ public class NavScrollController : MonoBehaviour
 	public GameObject levelPreview;
 	protected StoryMenuLevel SML;
 	protected int selectIndex;
-	protected int lastIndex;
+	protected int lastIndex = -1;
 
 	public GameObject startButton;
 
@@ -32,6 +32,9 @@ public class NavScrollController : MonoBehaviour
 		scrollForwardScript = scrollForwardButton.GetComponent<MenuButton> ();
 
 		changedLock = false;
+		// Subclasses set their own last index before this runs; a plain list ends at its last level.
+		if (lastIndex < 0)
+			lastIndex = levelList.Length - 1;
 
 		UpdateMenu ();
 	

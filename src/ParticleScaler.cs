@@ -4,6 +4,7 @@ public class ParticleScaler : MonoBehaviour
 {
     private ParticleEmitter[] emitter;
     private float ps;
+    private Vector2[] placedSizes;
     /// <summary>
     /// Update re-reads this every frame, so it can be changed at runtime.
     /// </summary>
@@ -15,6 +16,9 @@ public class ParticleScaler : MonoBehaviour
         emitter = GetComponentsInChildren<ParticleEmitter>();
         // With no emitters this only logs, and ChangeParticleScale does nothing.
         if (emitter.Length == 0) print("requires emitter");
+        // Each scale is applied to the sizes as placed, not to the last scaled ones.
+        placedSizes = new Vector2[emitter.Length];
+        for (int i = 0; i < emitter.Length; i++) placedSizes[i] = new Vector2(emitter[i].minSize, emitter[i].maxSize);
         ps = particleLocalScale;
         ChangeParticleScale(ps);
 	}
@@ -23,10 +27,10 @@ public class ParticleScaler : MonoBehaviour
     {
         if (emitter.Length > 0)
         {
-            foreach (ParticleEmitter PE in emitter)
+            for (int i = 0; i < emitter.Length; i++)
             {
-                PE.minSize *= ps;
-                PE.maxSize *= ps;
+                emitter[i].minSize = placedSizes[i].x * newScale;
+                emitter[i].maxSize = placedSizes[i].y * newScale;
             }
         }
     }

@@ -76,6 +76,7 @@ public class PlayerPrefSets : MonoBehaviour {
 	private void DeterminePlatform(){
 		if(Application.platform == RuntimePlatform.IPhonePlayer){
 			computerplatform = false;
+			deviceDPI = Screen.dpi;
 			Debug.Log("iOS");
 		}else if(Application.platform == RuntimePlatform.Android){
 			computerplatform = false;

@@ -33,15 +33,15 @@ public class EffectTests
 		Assert.Contains("particles awesomeEffectPrefab(Clone)/Particles playing", after);
 		Assert.Contains(Cast + "smoke(Clone)/Particles still", game.Run("wait 0.5", "show"));
 
-		// The fireball hits Tessel at 2.5 s: a flash that fades, sparks that shrink and stop,
+		// The fireball hits Tessel at 2.5 s: a flash that fades, sparks at 0.95 of their size that stop,
 		// smoke from 0.2 s on, and after a second nothing.
 		string hit = game.Run("wait 1.3", "show");
 		Assert.Contains("object ProjectileHitEffect(Clone) ProjectileHitEffect at", hit);
-		Assert.Contains(Hit + "Sparks emitting", hit);
+		Assert.Contains(Hit + "Sparks emitting size 0.95\n", hit);
 		Assert.Contains(Hit + "Smoke still", hit);
 		string fading = game.Run("wait 0.3", "show");
 		Assert.True(Light(fading) < Light(hit));
-		Assert.Contains(Hit + "Sparks still", fading);
+		Assert.Contains(Hit + "Sparks still size 0.95\n", fading);
 		Assert.Contains(Hit + "Smoke emitting", fading);
 
 		// At 3 s the token is ready again.

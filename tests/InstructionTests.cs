@@ -58,6 +58,14 @@ public class InstructionTests
 		Assert.Contains(OnScreen(0), game.Run(Back, "wait 2", "show"));
 		Assert.Contains(OnScreen(1), game.Run("drag 600,100 499,100", "wait 2", "show"));
 		Assert.Contains(OnScreen(0), game.Run(Back, "wait 2", "show"));
+		// The camera slides up to the next page, never past it.
+		CameraMenuMoverInstructions mover = Camera.main.GetComponent<CameraMenuMoverInstructions>();
+		game.Run(Next);
+		while (mover.isMoving)
+		{
+			Assert.True(Camera.main.transform.position.x <= 25f);
+			game.Run("wait 0.02");
+		}
 		game = At(7);
 		Assert.Contains(OnScreen(7), game.Run(Next, "wait 2", "show"));
 		Assert.Contains(OnScreen(6), game.Run(Back, "wait 2", "show"));

@@ -16,13 +16,14 @@ public class MenuRaycastTests
 	}
 
 	[Fact]
-	public void AClickAtAButtonsPointCallsTheNearestButtonsOnClick()
+	public void AClickAtAButtonsPointCallsTheNearestButtonsOnClickAndAHoldEndsAtItsRelease()
 	{
 		TextMesh front = null, behind = null, aside = null;
+		MenuInterface menu = null;
 		Load(() =>
 		{
 			GameObject cam = MainCamera(new Vector3(0, 0, -10));
-			MenuInterface menu = Add<MenuInterface>(Obj("MenuInterface"));
+			menu = Add<MenuInterface>(Obj("MenuInterface"));
 			menu.mainCam = cam.GetComponent<Camera>();
 			menu.pollPeriod = 0.2f;
 			menu.initialPollTimeout = 0.5f;
@@ -37,5 +38,14 @@ public class MenuRaycastTests
 		Click(new Vector3(10, 10, 0));
 		Assert.Equal("Hard", front.text);
 		Assert.Equal("Easy", aside.text);
+		// A press, released while gestures are off: no repeat once they are back on.
+		Input.SetMouse(Host.Point("Front"), true);
+		Run(Frame);
+		menu.TurnOffGestures();
+		Input.SetMouse(Host.Point("Front"), false);
+		Run(Frame);
+		menu.TurnOnGestures();
+		Run(0.6f);
+		Assert.Equal("Easy", front.text);
 	}
 }

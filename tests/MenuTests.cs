@@ -1,6 +1,8 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Build;
+using static RuleScene;
 
 public class MenuTests
 {
@@ -50,6 +52,10 @@ public class MenuTests
 		Assert.Contains("NodeScaleValues float 1.45", phone);
 		Assert.Contains("SelectionRadialSize float 0.38", phone);
 		Assert.Contains("SmallAspectRatio int 0", phone);
+		// The same on an iPhone, whose screen reports its dpi.
+		string iphone = new Game("", "--platform", "IPhonePlayer", "--screen", "1280x800", "--dpi", "320").Run("load 29", "prefs");
+		Assert.Contains("NodeScaleValues float 1.45", iphone);
+		Assert.Contains("SelectionRadialSize float 0.38", iphone);
 		// 12.8 x 9.6 inches: each part capped at its size in inches.
 		string tablet = new Game("", "--platform", "Android", "--screen", "2048x1536", "--dpi", "160").Run("load 29", "prefs");
 		Assert.Contains("PatternScaleValue float 0.5", tablet);
@@ -127,8 +133,17 @@ public class MenuTests
 	public void LevelGridShowsFiveLevelsFromTheSelectedOneAndPicksOne()
 	{
 		Game game = Menu(Played + "SNCompleted int 10\nStoryLevelIndex int 8\n");
+		Assert.False(Locked(game.Run("show"), "GridNext"));
 		Go(game, "Story");
-		string shown = Go(game, "LevelGrid");
+		// The camera flies down to the grid, never past it.
+		CameraMenuMover mover = Camera.main.GetComponent<CameraMenuMover>();
+		game.Run("click LevelGrid", "wait 0.35");
+		while (mover.isMoving)
+		{
+			Assert.True(Camera.main.transform.position.y >= -20f);
+			game.Run("wait 0.02");
+		}
+		string shown = game.Run("wait 3", "show");
 		Assert.Contains("Grid1/Thumb thumb(thumbLevelImage7)", shown);
 		Assert.Contains("Grid5/Thumb thumb(thumbLevelImage11)", shown);
 		Assert.True(Locked(shown, "GridNext"));
@@ -165,6 +180,43 @@ public class MenuTests
 		Assert.Contains("levelImage28", shown);
 		Assert.True(Locked(shown, "TrainingNext"));
 		Assert.Contains("scene 28 loaded", game.Run("click TrainingStart", "wait 2"));
+	}
+
+	[Fact]
+	public void APlainNavScrollListScrollsUpToItsLastLevel()
+	{
+		NavScrollController list = null;
+		Load(() =>
+		{
+			MainCamera(new Vector3(0, 0, -10));
+			list = Add<NavScrollController>(Obj("List"));
+			list.levelList = new GameObject[3];
+			for (int i = 0; i < 3; i++)
+			{
+				StoryMenuLevel level = Add<StoryMenuLevel>(Obj("Level" + i, list.gameObject));
+				level.levelImage = Tex("levelImage" + i);
+				level.locked = false;
+				list.levelList[i] = level.gameObject;
+			}
+			list.levelPreview = Obj("Preview");
+			Look(list.levelPreview, "levelPreview");
+			list.startButton = Obj("Start");
+			list.scrollBackButton = Arrow("Prev");
+			list.scrollForwardButton = Arrow("Next");
+		});
+		MenuButton next = list.scrollForwardButton.GetComponent<MenuButton>();
+		Assert.False(next.locked);
+		for (int i = 0; i < 3; i++) list.shiftSelectedLevel(1);
+		Assert.Equal("levelImage2", list.levelPreview.renderer.material.mainTexture.name);
+		Assert.True(next.locked);
+	}
+
+	static GameObject Arrow(string name)
+	{
+		GameObject go = Obj(name);
+		Add<MenuButton>(go).buttonMaterials = new[] { Mat("buttonMaterials0"), Mat("buttonMaterials1") };
+		Look(go, "buttonMaterials1");
+		return go;
 	}
 
 	[Fact]

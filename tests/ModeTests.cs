@@ -139,7 +139,9 @@ public class ModeTests
 	{
 		Game game = new Game();
 		Regex at = new Regex("guitext Text \"[^\"]*\" at (\\S+)");
-		Assert.Equal("512,384", at.Match(game.Run("load 34", "show")).Groups[1].Value);
+		string shown = game.Run("load 34", "show");
+		Assert.Equal("512,384", at.Match(shown).Groups[1].Value);
+		Assert.Contains("guitext Text \"text\"", shown);
 		Game.Find("Main Camera").transform.position = new Vector3(10, 5, -10);
 		Assert.Equal("-512,0", at.Match(game.Run("wait 0.1", "show")).Groups[1].Value);
 		Assert.DoesNotContain("Exception", game.Printed);

@@ -19,6 +19,7 @@ namespace UnityEngine
 	{
 		public static int width = 1024;
 		public static int height = 768;
+		public static float dpi = 160;
 	}
 
 	public struct Resolution

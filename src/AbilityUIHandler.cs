@@ -217,6 +217,7 @@ using System.Collections.Generic;
 			
 			AbilityListIcons.Clear();
 			AbilityListText.Clear();
+			AbilityListInfo.Clear();
 			
 			
 			Destroy(HighlightBox.gameObject);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Draws a full-screen texture whose alpha is stepped each GUI call; alpha starts at 1, so the
+/// Draws a full-screen texture whose alpha is stepped each frame; alpha starts at 1, so the
 /// scene begins covered and fades in.
 /// </summary>
 public class CameraFade : MonoBehaviour
@@ -31,10 +31,10 @@ public class CameraFade : MonoBehaviour
 
 		if(isFading)
 		{
-			// Advanced per OnGUI call, which can run several times a frame, so the real fade rate
-			// can exceed fadeSpeed per second. At fadeSpeed 0.3 a full fade takes about 3.3 s of
-			// calls.
-			alpha += fadeDir * fadeSpeed * Time.deltaTime;	
+			// Advanced once a frame, on the repaint call (OnGUI can run several times a frame). At
+			// fadeSpeed 0.3 a full fade takes about 3.3 s.
+			if(Event.current.type == EventType.Repaint)
+				alpha += fadeDir * fadeSpeed * Time.deltaTime;	
 			
 			alpha = Mathf.Clamp01(alpha);	
 			

@@ -38,12 +38,11 @@ public class CameraShake : MonoBehaviour {
 	}
 	
 	public void DoCameraShake(float duration, float intensity){
-		defaultPosition = transform.position;
-		
 		// Overlapping calls add intensity but do not extend the duration of the shake already
-		// running.
+		// running, nor take its jittered position as the rest position.
 		shakeIntensity += intensity;
 		if(!isShaking){
+			defaultPosition = transform.position;
 			dur = duration;
 			isShaking = true;
 			
@@ -56,8 +55,8 @@ public class CameraShake : MonoBehaviour {
 		yield return new WaitForSeconds(duration);
 		
 		isShaking = false;
-		// Snaps back to the position captured by the latest DoCameraShake call and clears the
-		// accumulated intensity.
+		// Snaps back to the position captured by the DoCameraShake call that started the shake and
+		// clears the accumulated intensity.
 		transform.position = defaultPosition;
 		shakeIntensity = 0;
 	}

@@ -74,10 +74,9 @@ public class LoadoutManager : MonoBehaviour {
 		displayspacing = 0.015f * BackDropRect.height;
 		
 		boundaryx = SelectedIconRect.width + SelectedIconRect.x;
-		// boundaryymax adds up the slot heights only, without displayspacing, so the lower part of
-		// the bottom slots falls outside the drop area. For example, 3 slots of height 100
-		// starting at y 50 give a range of 50 to 350.
-		boundaryymax = SelectedIconRect.y + SelectedIconRect.height * SpellListLoadPoint.Length;
+		// boundaryymax adds up the slot heights and the gaps between them. For example, 3 slots of
+		// height 100, 10 apart, starting at y 50 give a range of 50 to 370.
+		boundaryymax = SelectedIconRect.y + SelectedIconRect.height * SpellListLoadPoint.Length + displayspacing * (SpellListLoadPoint.Length - 1);
 		boundaryymin = SelectedIconRect.y;
 		
 		spacing = (SelectedIconRect.height + displayspacing);

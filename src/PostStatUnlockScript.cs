@@ -25,7 +25,7 @@ public class PostStatUnlockScript : MonoBehaviour {
 		iconRect = iconrect;
 		textRect = textrect;
 		isShowing = true;
-		displayStyle = guiSkin.box;
+		displayStyle = new GUIStyle(guiSkin.box);
 		displayStyle.font = font;
 	}
 	

@@ -270,7 +270,7 @@ public class StoryTests
 		Assert.Equal("BlankBox BlankBox BlankBox BlankBox", Slots(game));
 		game.Run("drag " + FirstIcon + " " + Slot0, DefenceTab, "drag " + FirstIcon + " " + Slot0);
 		Assert.Equal("WardIcon BlankBox BlankBox BlankBox", Slots(game));
-		game.Run("drag " + FirstIcon + " 84,640");
+		game.Run("drag " + FirstIcon + " 84,700");
 		Assert.Equal("WardIcon BlankBox BlankBox BlankBox", Slots(game));
 	}
 

@@ -16,6 +16,17 @@ namespace UnityEngine
 		public Font font;
 		public TextAnchor alignment;
 		public GUIStyleState normal = new GUIStyleState();
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other) { font = other.font; alignment = other.alignment; normal.textColor = other.normal.textColor; }
+	}
+
+	public enum EventType { Repaint }
+
+	// The one GUI pass a frame is the repaint.
+	public sealed class Event
+	{
+		public static Event current = new Event();
+		public EventType type = EventType.Repaint;
 	}
 
 	public sealed class GUISkin : ScriptableObject

@@ -219,12 +219,12 @@ public class PlayerPrefSets : MonoBehaviour {
 	// so so far... <1.34:1 is square, >1.34:1 is wide so far
 	private void DetermineScreenRes(){
 		// write to ingame menu file and training file which is sort of like a "widescreen or not" filter
-		float Width = (float)Screen.width/(float)Screen.height;
+		float aspectRatio = (float)Screen.width/(float)Screen.height;
 		// give the byte 
 		int val2return = 0;
 		// Written every launch. 1024x768 (1.33) counts as square and stores 1, while 960x640 (1.5)
 		// stores 0. Portrait sizes, below 1, also store 1.
-		if(Width < 1.34f){
+		if(aspectRatio < 1.34f){
 			val2return = 1;
 		}
 		PlayerPrefs.SetInt(smallAspectRatioKey,val2return);

@@ -121,8 +121,8 @@ public class PlayerStatReportBattle : MonoBehaviour {
 	}
 	
 	public void ReportStats(){
-		GameObject gum = Instantiate(postGameStatHeadingPrefab,Vector3.zero,transform.rotation) as GameObject;
-		gum.transform.parent = transform;
+		GameObject heading = Instantiate(postGameStatHeadingPrefab,Vector3.zero,transform.rotation) as GameObject;
+		heading.transform.parent = transform;
 		
 		for(int i = 0; i<abilityIcons.Count; i++){
 			GameObject go = Instantiate(postGameStatReportPrefab,Vector3.zero,transform.rotation) as GameObject;

@@ -24,14 +24,14 @@ public class PlayerStatReportUnlock : MonoBehaviour {
 		
 		int currentLevel = Application.loadedLevel;
 		// Key per scene index, e.g. scene 3 gives "SN03".
-		string prefix = string.Format("SN{0:00}",currentLevel);
+		string levelKey = string.Format("SN{0:00}",currentLevel);
 		string levelcompleted = "SNCompleted";
 		
-		if(PlayerPrefs.HasKey(prefix)){
+		if(PlayerPrefs.HasKey(levelKey)){
 			// The key must already exist and be zero or below, so the unlock and the completed
 			// count only rise the first time.
-			if(PlayerPrefs.GetInt(prefix)<=0){
-				PlayerPrefs.SetInt(prefix,1);
+			if(PlayerPrefs.GetInt(levelKey)<=0){
+				PlayerPrefs.SetInt(levelKey,1);
 				int spellcount = PlayerPrefs.GetInt(levelcompleted)+1;
 				PlayerPrefs.SetInt(levelcompleted,spellcount);
 				SpawnUnlockReport(storySpellUnlockIcon,storySpellUnlockName);

@@ -612,8 +612,7 @@ public class GameHandler : MonoBehaviour {
 
 	public void GameOverWin()
 	{
-		BuffManager bm = GameReferee.GetManager<BuffManager>();
-		bm.RemoveAvatarBuffs(PlayerAvatar);
+		GameReferee.GetManager<BuffManager>().RemoveAvatarBuffs(PlayerAvatar);
 
 
 		StartCoroutine(GameOverDelayWin(3f));

@@ -296,8 +296,7 @@ public class GameHandlerChallenge : GameHandler {
     /// Saves the count only when it beats the stored best; a missing key reads 0.
     /// </summary>
     private void UpdateScore() {
-        int currentScore = PlayerPrefs.GetInt(challengeLevelKey);
-        if (this.enemyCount > currentScore) {
+        if (this.enemyCount > PlayerPrefs.GetInt(challengeLevelKey)) {
             PlayerPrefs.SetInt(challengeLevelKey, this.enemyCount);
         }
     }

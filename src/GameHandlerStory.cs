@@ -82,8 +82,7 @@ public class GameHandlerStory : GameHandler {
 
             playerwhc.GoToIdle();
 
-            BuffManager bm = GameReferee.GetManager<BuffManager>();
-            bm.RemoveAvatarBuffs(PlayerAvatar);
+            GameReferee.GetManager<BuffManager>().RemoveAvatarBuffs(PlayerAvatar);
 
             // Moves from Battle (3) to Post story (4).
             GameObject.FindGameObjectWithTag("GameRef").GetComponent<GameLogicController>().MoveGameStateFoward();
@@ -248,8 +247,7 @@ public class GameHandlerStory : GameHandler {
 
         yield return new WaitForSeconds(SmokeSummonDelay);
 
-        TalkCharacterController tcc = talkCharacter.GetComponent<TalkCharacterController>();
-        tcc.PlayIdle();
+        talkCharacter.GetComponent<TalkCharacterController>().PlayIdle();
         talkCharacter.transform.position = SpawnLocation[talkCharacterPropIndex];
     }
 

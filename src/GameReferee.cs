@@ -48,8 +48,7 @@ public class GameReferee : MonoBehaviour {
 
         // Retrieve the IManager attached components.
         this.managers = new Dictionary<System.Type, IManager>();
-        IManager[] iManagers = this.GetComponents<IManager>();
-        foreach (IManager iManager in iManagers) {
+        foreach (IManager iManager in this.GetComponents<IManager>()) {
             // Keys are exact types, so a manager cannot be looked up by a base type or interface.
             this.managers[iManager.GetType()] = iManager;
         }

@@ -32,8 +32,7 @@ public class PlayerStatReportUnlock : MonoBehaviour {
 			// count only rise the first time.
 			if(PlayerPrefs.GetInt(levelKey)<=0){
 				PlayerPrefs.SetInt(levelKey,1);
-				int spellcount = PlayerPrefs.GetInt(levelcompleted)+1;
-				PlayerPrefs.SetInt(levelcompleted,spellcount);
+				PlayerPrefs.SetInt(levelcompleted,PlayerPrefs.GetInt(levelcompleted)+1);
 				SpawnUnlockReport(storySpellUnlockIcon,storySpellUnlockName);
 			}
 		}

@@ -24,7 +24,7 @@ public class PlayerStatEnemyInterpreter : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Called with a casts-per-window rate from PlayerStatReportBattle; this base version ignores
+	/// Called with the seconds per cast from PlayerStatReportBattle; this base version ignores
 	/// it.
 	/// </summary>
 	public virtual void SetSpellStats(float casttime){

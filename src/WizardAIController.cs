@@ -246,9 +246,9 @@ public class WizardAIController : MonoBehaviour
 	
 	protected virtual void Update()
 	{
-		bool isDead = whc.isDisabled;
+		bool isDisabled = whc.isDisabled;
 		
-		if(!isDead && (Time.time > FSMActionTime))
+		if(!isDisabled && (Time.time > FSMActionTime))
 		{
 			switch(FSMState)
 			{

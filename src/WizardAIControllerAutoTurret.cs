@@ -167,11 +167,11 @@ public class WizardAIControllerAutoTurret : MonoBehaviour {
 	
 	void Update(){
 		
-		bool bamabuttasttoadlicka = whc.isDisabled;
+		bool isDisabled = whc.isDisabled;
 		
 			// While disabled the action time is pushed forward each frame, so the time left is
 			// frozen rather than used up.
-			if (!bamabuttasttoadlicka)
+			if (!isDisabled)
 			{
 			
 				if (Time.time > FSMActionTime)

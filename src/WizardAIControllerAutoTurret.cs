@@ -260,15 +260,15 @@ public class WizardAIControllerAutoTurret : MonoBehaviour {
 		{
 		
 			//if length == 1 no need to look through percentages
-			float defN = UnityEngine.Random.value;
-			float defL = ProjectileComboCastPercentages[0];
+			float decision = UnityEngine.Random.value;
+			float currentWeight = ProjectileComboCastPercentages[0];
 			
 			// This is a cumulative roll: with percentages {0.5, 0.3, 0.2} and a roll of 0.7, the
 			// total reaches 0.8 at index 1. The percentages need to add up to at least the roll.
-			while (defL < defN)
+			while (currentWeight < decision)
 			{
 				ComboNumber++;
-				defL += ProjectileComboCastPercentages[ComboNumber];
+				currentWeight += ProjectileComboCastPercentages[ComboNumber];
 			}
 		}
 		

@@ -199,9 +199,7 @@ public class RunningWaveSpawnerScript : MonoBehaviour {
 		
 		sender.active = false;
 		
-		string cachename = originprefabname;
-		
-		fiendCacheNames.Add(cachename);
+		fiendCacheNames.Add(originprefabname);
 		fiendCacheObjects.Add(sender);
 	}
 	

@@ -550,9 +550,7 @@ public class WizardAIController : MonoBehaviour
 	{
 		if(CanPurge)
 		{
-			bool hasHardenedEffect = bm.CheckPurge(gameObject);
-			
-			if(hasHardenedEffect)
+			if(bm.CheckPurge(gameObject))
 			{
 				Purge();
 				waidm.PurgeTimeout(purgeTimeout);

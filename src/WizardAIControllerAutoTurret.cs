@@ -435,9 +435,7 @@ public class WizardAIControllerAutoTurret : MonoBehaviour {
 		// tried, even when no purge is wanted.
 		if (CanPurge)
 		{
-			bool wantsPurge = bm.CheckPurge(gameObject);
-			
-			if (wantsPurge)
+			if (bm.CheckPurge(gameObject))
 			{
 				Purge();
 			}

@@ -246,9 +246,9 @@ public class WizardAIController : MonoBehaviour
 	
 	protected virtual void Update()
 	{
-		bool isDead = whc.isDisabled;
+		bool isDisabled = whc.isDisabled;
 		
-		if(!isDead && (Time.time > FSMActionTime))
+		if(!isDisabled && (Time.time > FSMActionTime))
 		{
 			switch(FSMState)
 			{
@@ -550,9 +550,7 @@ public class WizardAIController : MonoBehaviour
 	{
 		if(CanPurge)
 		{
-			bool hasHardenedEffect = bm.CheckPurge(gameObject);
-			
-			if(hasHardenedEffect)
+			if(bm.CheckPurge(gameObject))
 			{
 				Purge();
 				waidm.PurgeTimeout(purgeTimeout);

@@ -14,7 +14,7 @@ public class ProjectileInteractiveControllerBasicDamageDisable : ProjectileInter
 		{
 			// Repeat stuns get shorter. Example: a 4 s stun with a stunCounter of 2 gives 4 * 0.75
 			// / 2 = 1.5 s, and never less than 0.7 s.
-			currentstunduration = Mathf.Max(SecondaryDuration * 0.75f / ((float)headscript.stunCounter), 0.7f);
+			currentstunduration = Mathf.Max(SecondaryDuration * 0.75f / headscript.stunCounter, 0.7f);
 		}
 		buffman.AddBuff(new DisableBuff(SecondaryValue * SecondaryValueModifier,
 			currentstunduration,Stackable,hit.gameObject));

@@ -21,7 +21,7 @@ public class TargetHandlerCastProjectile : TargetHandler
 	{
 		this.gamehandlerGO = GameObject.FindGameObjectWithTag ("GameHandler");
 		// Spawned two units ahead of the player, facing the player's direction.
-		this.SpellExecutionInstance = (GameObject)Instantiate(this.SpellExecutionObject, this.playerAvatar.transform.position + this.playerAvatar.transform.forward*2, this.playerAvatar.transform.rotation) as GameObject;
+		this.SpellExecutionInstance = (GameObject)Instantiate(this.SpellExecutionObject, this.playerAvatar.transform.position + this.playerAvatar.transform.forward*2, this.playerAvatar.transform.rotation);
 
 		// parenting to manage the list better
 		SpellExecutionInstance.transform.parent = this.transform;

@@ -12,7 +12,7 @@ public class TargetHandlerInteractProjectileModifyMass : TargetHandler
 	public override void evaluatenode()
 	{
 		//Instantiate projectile
-		GameObject proj = (GameObject)Instantiate(this.projectile, this.playerAvatar.transform.position + this.playerAvatar.transform.forward*2, this.playerAvatar.transform.rotation) as GameObject;
+		GameObject proj = (GameObject)Instantiate(this.projectile, this.playerAvatar.transform.position + this.playerAvatar.transform.forward*2, this.playerAvatar.transform.rotation);
 		proj.GetComponent<ProjectileInteractiveController>().CalledStart();
 											  
 		print (proj);

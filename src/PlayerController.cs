@@ -54,8 +54,6 @@ public class PlayerController : MonoBehaviour {
 	
 	// Update is called once per frame
 	public virtual void Update () {
-		Vector3 debugvector = new Vector3(0f,0f,0f);
-		
 		if(!isDisabled){
 			// if there is additional touch
 			if(Input.touchCount > 0){
@@ -79,8 +77,7 @@ public class PlayerController : MonoBehaviour {
 					tp = TouchPhase.Canceled;
 				}
 				if(tp == TouchPhase.Began || tp == TouchPhase.Ended || tp == TouchPhase.Moved){
-					debugvector = Input.mousePosition;
-					TouchedWhichArea(tp, debugvector,0);
+					TouchedWhichArea(tp, Input.mousePosition,0);
 				}
 			}
 		}

@@ -131,8 +131,7 @@ public class PlayerSpellTokenHandler : MonoBehaviour {
 			// is added to, so any leftover negative time counts.
 			if(abilityelement == element && !tokenTimeout[i]){
 				visualTokenScripts[visualTokenLinks[i]].ActivateCooldown();
-				float temptime = tokenCooldowns[element];
-				tokenTimers[i] += temptime;
+				tokenTimers[i] += tokenCooldowns[element];
 				tokenTimeout[i] = true;
 				break;
 			}

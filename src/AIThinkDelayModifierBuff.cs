@@ -5,7 +5,7 @@ using UnityEngine;
 		private GameObject ATarget;
 		public float AIThinkDelayModifier {get;protected set;}
 		
-		public AIThinkDelayModifierBuff(float aithinkdelaymodifier, float healthregenduration, bool Stackable, GameObject target) : base (healthregenduration, Stackable, target) {
+		public AIThinkDelayModifierBuff(float aithinkdelaymodifier, float aithinkdelayduration, bool Stackable, GameObject target) : base (aithinkdelayduration, Stackable, target) {
 			AIThinkDelayModifier = aithinkdelaymodifier;
 			ATarget = target;
 		}

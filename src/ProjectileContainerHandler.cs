@@ -25,8 +25,8 @@ public class ProjectileContainerHandler : MonoBehaviour {
 		
 		ProjectileInteractiveController[] interactives = GetComponentsInChildren<ProjectileInteractiveController>();
 		if(interactives.Length > 0){
-			foreach(ProjectileInteractiveController game in interactives){
-				game.AntiMagicDeath(true);
+			foreach(ProjectileInteractiveController pic in interactives){
+				pic.AntiMagicDeath(true);
 			}
 		}
 		

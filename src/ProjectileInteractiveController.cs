@@ -147,11 +147,11 @@ public class ProjectileInteractiveController : MonoBehaviour
 	{
 		// A throwaway audio object, destroyed once the clip ends, so the sound keeps playing after
 		// the projectile dies.
-		GameObject templolsource = new GameObject("SpellCastSound");
-		templolsource.AddComponent<AudioSource>();
-		templolsource.audio.rolloffMode = AudioRolloffMode.Linear;
-		templolsource.audio.PlayOneShot(spellCastSound);
-		Destroy(templolsource.gameObject,spellCastSound.length);
+		GameObject tempsoundsource = new GameObject("SpellCastSound");
+		tempsoundsource.AddComponent<AudioSource>();
+		tempsoundsource.audio.rolloffMode = AudioRolloffMode.Linear;
+		tempsoundsource.audio.PlayOneShot(spellCastSound);
+		Destroy(tempsoundsource.gameObject,spellCastSound.length);
 	}
 	
 	public void AssignStartMass(float startmass, float resultmass)

@@ -16,11 +16,11 @@ public class SelfEffectsManager : MonoBehaviour {
 		AudioClip tempsound = EffectDictSound[keyword];
 		if (tempsound != null)
 		{
-			GameObject templolsource = new GameObject("SpellCastSound");
-			templolsource.AddComponent<AudioSource>();
-			templolsource.audio.rolloffMode = AudioRolloffMode.Linear;
-			templolsource.audio.PlayOneShot(tempsound);
-			Destroy(templolsource.gameObject,tempsound.length);
+			GameObject tempsoundsource = new GameObject("SpellCastSound");
+			tempsoundsource.AddComponent<AudioSource>();
+			tempsoundsource.audio.rolloffMode = AudioRolloffMode.Linear;
+			tempsoundsource.audio.PlayOneShot(tempsound);
+			Destroy(tempsoundsource.gameObject,tempsound.length);
 		}
 	}
 	

@@ -9,7 +9,7 @@ public class PlayerControllerMouse : PlayerController{
 	*/	
 	
 	// control area variables
-	private GameObject playerball;
+	private GameObject wand;
 	public float wandSize = 0.7f;
 
 	/// <summary>
@@ -19,12 +19,12 @@ public class PlayerControllerMouse : PlayerController{
 	string[] keyNames = new string[]{"SpellFour","SpellThree","SpellTwo","SpellOne"};
 	
 	// Use this for initialization
-	public override void CalledStart (float drawborder){
-		base.CalledStart(drawborder);
-		playerball = GameObject.Find("Wand");
+	public override void CalledStart (float spellselectradius){
+		base.CalledStart(spellselectradius);
+		wand = GameObject.Find("Wand");
 		// Scales the Wand object found by name by multiplying, so each further CalledStart shrinks
 		// it again.
-		playerball.transform.localScale *= (wandSize);
+		wand.transform.localScale *= (wandSize);
 	}
 	
 	public override void Update (){
@@ -51,7 +51,7 @@ public class PlayerControllerMouse : PlayerController{
 			}else if(runeDrawArea.Contains(touchpos)){
 				// decide to draw line
 				AddToDrawLine(touchpos);
-				playerball.active = true;
+				wand.active = true;
 			}
 		}else if(tPhase == TouchPhase.Moved){
 				// Moves are drawn wherever the press began, including a press that selected a
@@ -75,16 +75,16 @@ public class PlayerControllerMouse : PlayerController{
 	
 	public override void EndLineDraw(){
 		base.EndLineDraw();
-		playerball.active = false;
+		wand.active = false;
 	}
 	
 	public override void DisableWand(){
 		base.DisableWand();
-		playerball.active = false;
+		wand.active = false;
 	}
 		
 	public override void EnableWand(){
 		base.EnableWand();
-		playerball.active = true;
+		wand.active = true;
 	}
 }

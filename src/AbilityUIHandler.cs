@@ -128,12 +128,12 @@ using System.Collections.Generic;
 				// Atan only covers -90 to 90 degrees, so touches are read as if they were in the
 				// first quadrant around the origin; 22.5 degree sectors give indices 0 to 3.
 				float tanResult = Mathf.Atan((touchpos.y - spellRadialOrigin.y)/(touchpos.x - spellRadialOrigin.x));
-				float spellradius = 22.5f * Mathf.Deg2Rad;
-				int tanProjection = Mathf.FloorToInt(tanResult / spellradius);
+				float sectorAngle = 22.5f * Mathf.Deg2Rad;
+				int sector = Mathf.FloorToInt(tanResult / sectorAngle);
 				
 				// With two spells the offset is 2, so sectors 2 and 3 map to spells 0 and 1, and
 				// lower sectors come out negative and are ignored.
-				currentSpellInx = tanProjection - abilityCountOffset;
+				currentSpellInx = sector - abilityCountOffset;
 				
 				if(previousSpellInx != currentSpellInx && currentSpellInx < AbilityList.Count && currentSpellInx >= 0) {
 					AbilityCleanup();	
@@ -142,7 +142,7 @@ using System.Collections.Generic;
 					
 					previousSpellInx = currentSpellInx;
 					// Slots are stored in reverse order of sector, so sector 0 highlights slot 3.
-					HighlightBox.pixelInset = new Rect(abilityUIIconRects[3-tanProjection].x - iconSelectionOffset / 2.0f, abilityUIIconRects[3-tanProjection].y - iconSelectionOffset / 2.0f, HighlightBox.pixelInset.width, HighlightBox.pixelInset.height);
+					HighlightBox.pixelInset = new Rect(abilityUIIconRects[3-sector].x - iconSelectionOffset / 2.0f, abilityUIIconRects[3-sector].y - iconSelectionOffset / 2.0f, HighlightBox.pixelInset.width, HighlightBox.pixelInset.height);
 				}
 			}
 		}

@@ -100,14 +100,14 @@ public class BookManager : MonoBehaviour {
 	/// Switching to the page already showing does nothing, so its entries are not hidden and shown
 	/// again.
 	/// </summary>
-	public void PageChange(GameObject pagenumber)
+	public void PageChange(GameObject page)
 	{
-		if(CurrentPage != pagenumber)
+		if(CurrentPage != page)
 		{
 			CurrentPage.GetComponent<PageManager>().HideEntries();
 			
-			pagenumber.GetComponent<PageManager>().ShowPage();
-			CurrentPage = pagenumber;
+			page.GetComponent<PageManager>().ShowPage();
+			CurrentPage = page;
 		}
 		
 	}

@@ -311,11 +311,11 @@ public class LoadoutManager : MonoBehaviour {
 	{
 		
 		//create the AbilityUIHandler
-		AbilityUIHandler tempPlayerController = GameObject.FindWithTag("PlayerController").GetComponent<AbilityUIHandler>();
+		AbilityUIHandler auih = GameObject.FindWithTag("PlayerController").GetComponent<AbilityUIHandler>();
 		for(int i = 0; i < SpellList.Length; i++)
 		{
 			if(SpellList[i] != null){
-				tempPlayerController.AddToSpellList(SpellList[i], SpellListElement[i], SpellListIcon[i], SpellListText[i], SpellListInfo[i]);
+				auih.AddToSpellList(SpellList[i], SpellListElement[i], SpellListIcon[i], SpellListText[i], SpellListInfo[i]);
 			}
 		}
 		GameObject.FindGameObjectWithTag("GameRef").GetComponent<GameLogicController>().MoveGameStateFoward();

@@ -2,25 +2,25 @@ using UnityEngine;
 
 public class RegisterPlaneToTargetHandlerScriptInstruction : MonoBehaviour {
 	private float OpacityBase;
-	private Color M;
+	private Color tint;
 	private float OpacityMin = 0.2f;
 	
 	// Use this for initialization
 	void Start () {
 		// The tint is captured once, and its alpha is the level OpaqueOn restores. The material
 		// must have a _TintColor property.
-		M = renderer.material.GetColor("_TintColor");
-		OpacityBase = M.a;
-		renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, OpacityMin));
+		tint = renderer.material.GetColor("_TintColor");
+		OpacityBase = tint.a;
+		renderer.material.SetColor("_TintColor", new Color(tint.r, tint.g, tint.b, OpacityMin));
 		OpaqueOn();
 	}
 	
 	public void OpaqueOn(){
-		renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, OpacityBase));
+		renderer.material.SetColor("_TintColor", new Color(tint.r, tint.g, tint.b, OpacityBase));
 	}
 	
 	public void OpaqueOff(){
-		renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, OpacityMin));
+		renderer.material.SetColor("_TintColor", new Color(tint.r, tint.g, tint.b, OpacityMin));
 	}
 	
 	public void ShowOn(){

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ShieldHit : MonoBehaviour 
 {
-    private Color M;
+    private Color tint;
     private float baseAlpha;
     public bool isHit;
 
@@ -17,17 +17,17 @@ public class ShieldHit : MonoBehaviour
         transform.root.GetComponent<WizardHealthController>().RegisterShieldEffect(gameObject);
         lerrrrp = 0f;
         isHit = false;
-        M = renderer.material.GetColor("_TintColor");
-        baseAlpha = M.a;
+        tint = renderer.material.GetColor("_TintColor");
+        baseAlpha = tint.a;
         // The shield starts almost invisible; baseAlpha is kept for hits.
-        renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, minimumOpacity));
+        renderer.material.SetColor("_TintColor", new Color(tint.r, tint.g, tint.b, minimumOpacity));
 	}
 	
     public void TakeHit()
     {
         isHit = true;
         // Each hit restarts the fade from full base alpha, even mid-fade.
-        renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, baseAlpha));
+        renderer.material.SetColor("_TintColor", new Color(tint.r, tint.g, tint.b, baseAlpha));
         lerrrrp = 0f;
     }
     
@@ -36,7 +36,7 @@ public class ShieldHit : MonoBehaviour
     {
         if (isHit)
         {
-            renderer.material.SetColor("_TintColor", new Color(M.r, M.g, M.b, Mathf.Lerp(baseAlpha, minimumOpacity, lerrrrp)));
+            renderer.material.SetColor("_TintColor", new Color(tint.r, tint.g, tint.b, Mathf.Lerp(baseAlpha, minimumOpacity, lerrrrp)));
             // A durationScale of 1 fades over one second; 2 fades over half a second.
             lerrrrp += Time.deltaTime * durationScale;
             if (lerrrrp > 1f)

@@ -310,7 +310,7 @@ public class LoadoutManager : MonoBehaviour {
 	void FinishBook()
 	{
 		
-		//create the AbilityUIHandler
+		//fill the AbilityUIHandler
 		AbilityUIHandler auih = GameObject.FindWithTag("PlayerController").GetComponent<AbilityUIHandler>();
 		for(int i = 0; i < SpellList.Length; i++)
 		{

@@ -30,7 +30,7 @@ public class PlayerControllerTouch : PlayerController{
 			}
 		}else if(tPhase == TouchPhase.Moved){
 			// for every id other than end, do the following
-			// id 0 = mana select, id 1 = draw line
+			// id 0 = spell select, id 1 = draw line
 			for(int i = 0; i < touchID.Length; i ++){
 				if(touchID[i] == fingerid){
 					// this finger id is trying to intercept

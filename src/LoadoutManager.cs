@@ -310,12 +310,12 @@ public class LoadoutManager : MonoBehaviour {
 	void FinishBook()
 	{
 		
-		//create the AbilityUIHandler
-		AbilityUIHandler tempPlayerController = GameObject.FindWithTag("PlayerController").GetComponent<AbilityUIHandler>();
+		//fill the AbilityUIHandler
+		AbilityUIHandler auih = GameObject.FindWithTag("PlayerController").GetComponent<AbilityUIHandler>();
 		for(int i = 0; i < SpellList.Length; i++)
 		{
 			if(SpellList[i] != null){
-				tempPlayerController.AddToSpellList(SpellList[i], SpellListElement[i], SpellListIcon[i], SpellListText[i], SpellListInfo[i]);
+				auih.AddToSpellList(SpellList[i], SpellListElement[i], SpellListIcon[i], SpellListText[i], SpellListInfo[i]);
 			}
 		}
 		GameObject.FindGameObjectWithTag("GameRef").GetComponent<GameLogicController>().MoveGameStateFoward();

@@ -23,14 +23,14 @@ public class FlipEffect : MonoBehaviour {
 	
 		if(GetComponent<ParticleAnimator>())
 		{
-			Vector3 eyySup = GetComponent<ParticleAnimator>().force;
-			GetComponent<ParticleAnimator>().force = new Vector3((eyySup.x * flipForce.x), (eyySup.y * flipForce.y), (eyySup.z * flipForce.z));
+			Vector3 animatorForce = GetComponent<ParticleAnimator>().force;
+			GetComponent<ParticleAnimator>().force = new Vector3((animatorForce.x * flipForce.x), (animatorForce.y * flipForce.y), (animatorForce.z * flipForce.z));
 		}
 		
 		if(GetComponent<IceParticleShatter>())
 		{
-			Vector3 eyy = GetComponent<IceParticleShatter>().shatterForce;
-			GetComponent<IceParticleShatter>().shatterForce = new Vector3((eyy.x * flipForce.x), (eyy.y * flipForce.y), (eyy.z * flipForce.z));
+			Vector3 shatterForce = GetComponent<IceParticleShatter>().shatterForce;
+			GetComponent<IceParticleShatter>().shatterForce = new Vector3((shatterForce.x * flipForce.x), (shatterForce.y * flipForce.y), (shatterForce.z * flipForce.z));
 		}
 		
 		if(GetComponent<ParticleSystem>())

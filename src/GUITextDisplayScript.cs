@@ -24,10 +24,10 @@ public class GUITextDisplayScript : MonoBehaviour {
 	
 	void OnGUI(){
 		if(isActive){
-			Vector3 kk = Camera.main.WorldToScreenPoint(transform.position);
+			Vector3 screenPos = Camera.main.WorldToScreenPoint(transform.position);
 			// GUI y grows downward while screen-point y grows upward, hence the flip; the rect
 			// follows the object each GUI call.
-			displayRect = new Rect(kk.x,Screen.height - kk.y,displayRect.width,displayRect.height);
+			displayRect = new Rect(screenPos.x,Screen.height - screenPos.y,displayRect.width,displayRect.height);
 			GUI.Box(displayRect,displayText,guiStyle);
 		}
 	}	

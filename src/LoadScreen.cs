@@ -3,16 +3,16 @@ using UnityEngine;
 [AddComponentMenu ("Menu/LoadScreen")]
 public class LoadScreen : MonoBehaviour {
 
-	private GUIScalingScript goose;
+	private GUIScalingScript guiss;
 	// Use this for initialization
 	void Start () {
 		// Scales an 800x480 layout to screen height and centres it horizontally over the screen.
-		goose = new GUIScalingScript();
+		guiss = new GUIScalingScript();
 		
-		Rect gooseWindow = goose.ScalingAspectRatioHeight(new Rect(0f,0f,1f,1f),new Rect(0f,0f,800f,480f));
+		Rect loadWindow = guiss.ScalingAspectRatioHeight(new Rect(0f,0f,1f,1f),new Rect(0f,0f,800f,480f));
 		
-		gooseWindow.x = (Screen.width - gooseWindow.width)/2;
-		GetComponent<GUITexture>().pixelInset = gooseWindow;
+		loadWindow.x = (Screen.width - loadWindow.width)/2;
+		GetComponent<GUITexture>().pixelInset = loadWindow;
 		GetComponent<GUITexture>().enabled = true;
 	}
 	

@@ -53,12 +53,12 @@ public class AbilityPatternShake : MonoBehaviour {
 			
 			// Step size is at least moveVelocityMin per second, and never past the remaining
 			// distance, so the target is not overshot.
-			float movedistance = Mathf.Min(Mathf.Max(moveVelocityMin, moveVelocityMax * intensityMajor) * Time.fixedDeltaTime, moveDistance);
+			float stepDistance = Mathf.Min(Mathf.Max(moveVelocityMin, moveVelocityMax * intensityMajor) * Time.fixedDeltaTime, moveDistance);
 			
-			currentPosition = currentPosition + movementDirection*movedistance;
+			currentPosition = currentPosition + movementDirection*stepDistance;
 			currentAbility.transform.position = currentPosition;
 			
-			moveDistance -= movedistance;
+			moveDistance -= stepDistance;
 			if(moveDistance <= 0) {
 				FindTargetPosition();
 			}

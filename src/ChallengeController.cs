@@ -23,8 +23,7 @@ public class ChallengeController : NavScrollController {
 		// of the screen.
 		Rect displayrect = new Rect(Screen.width*0.4f,Screen.height*0.4f,challengeSecondPos.x - challengeFirstPos.x,Screen.height*0.2f);
 		guitds.SetAttributes(displayrect,Camera.main.GetComponent<GUIFontManager>().GetFontSize(displayrect.height*0.9f));
-		string text = string.Format("{0}", PlayerPrefs.GetInt(challengeLevelKey));
-		guitds.SetText(text);
+		guitds.SetText(string.Format("{0}", PlayerPrefs.GetInt(challengeLevelKey)));
 		
 		base.Start();
 	}

@@ -22,9 +22,7 @@ public class GUICompareFont
 	/// <param name="lines">Number of lines of text within the height.</param>
 	public float CompareFont(float height, float lines)
 	{
-		float size = height;
-		
 		// Pixel height per line, e.g. 60 over 3 lines gives 20; zero lines gives infinity.
-		return size / lines;
+		return height / lines;
 	}	
 }

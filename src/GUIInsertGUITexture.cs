@@ -21,9 +21,7 @@ public class GUIInsertGUITexture
 	public GameObject InsertGUITexture(string name, Transform parent, Rect pixinsert, Texture2D texture)
 	{
 		// Defaults to GUI level 0.
-		GameObject result = InsertGUITexture(name, parent, pixinsert, texture, 0);
-
-		return result;
+		return InsertGUITexture(name, parent, pixinsert, texture, 0);
 	}
 	
 		/// <summary>

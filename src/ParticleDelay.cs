@@ -17,7 +17,6 @@ public class ParticleDelay : MonoBehaviour
     IEnumerator EmitDelay()
     {
         yield return new WaitForSeconds(emissionDelay);
-        ParticleEmitter PE = GetComponent<ParticleEmitter>();
-        PE.emit = true;
+        GetComponent<ParticleEmitter>().emit = true;
     }
 }

@@ -6,11 +6,11 @@ using UnityEngine;
 public class LevelSelectButton : MenuButton
 {
 
+	public GameObject storyController;
 	/// <summary>
 	/// Logical index into the story controller's level list; LevelSelectController overwrites it
 	/// whenever the list scrolls.
 	/// </summary>
-	public GameObject storyController;
 	public int levelOffset;
 	public bool levelLocked;
 	public GameObject waypoint;
